@@ -1,0 +1,66 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+
+namespace ABTestMangage
+{
+	public class Downloader
+    {
+        public static Tuple<T, string> DownLoadConfigFromQny<T>(string url, string path) where T : new()
+        {
+            try
+            {
+                string directoryName = Path.GetDirectoryName(path);
+
+                if (!File.Exists(path))
+                {
+                    Directory.CreateDirectory(directoryName);
+                    using (var wc = new WebClientPro(5000))
+                    {
+                        wc.Encoding = System.Text.Encoding.UTF8;
+                        wc.Timeout = (int)5000;
+                        wc.DownloadFile(new Uri(url), path);
+                    }
+                }
+
+                string text = File.ReadAllText(path);
+
+                var t = JsonConvert.DeserializeObject<T>(text);
+                if (t == null)
+                {
+                    return new Tuple<T, string>(new T(), "七牛云Json数据解析失败");
+                }
+
+                return new Tuple<T, string>(t, "七牛云Json数据解析成功");
+
+            }
+            catch (Exception ex)
+            {
+                return new Tuple<T, string>(new T(), ex.Message);
+            }
+        }
+    
+        public static T ReadConfigFromQny<T>(string url) where T : new()
+        {
+            try
+            {
+                using (var wc = new WebClientPro(5000))
+                {
+                    wc.Encoding = System.Text.Encoding.UTF8;
+                    wc.Timeout = (int)3000;
+
+                    string result = wc.DownloadString(new Uri(url));
+
+                    return JsonConvert.DeserializeObject<T>(result);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.ToString());
+            }
+
+            return default(T);
+        }
+    }
+}

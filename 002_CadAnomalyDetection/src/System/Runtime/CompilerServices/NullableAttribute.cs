@@ -1,0 +1,26 @@
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Event | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.GenericParameter | AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    internal sealed partial class NullableAttribute : Attribute
+    {
+        /// <summary>
+        /// A single flag is stored as a one-element array so both constructors yield the same
+        /// shape.
+        /// </summary>
+        public NullableAttribute(byte B)
+        {
+            NullableFlags = new byte[1]
+            {
+                B
+            };
+        }
+
+        /// <summary>
+        /// The array is kept as passed, not copied.
+        /// </summary>
+        public NullableAttribute(byte[] B)
+        {
+            NullableFlags = B;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface | AttributeTargets.Delegate | AttributeTargets.Method, AllowMultiple = false, Inherited = false)]
+    internal sealed partial class NullableContextAttribute : Attribute
+    {
+        /// <summary>
+        /// One flag that applies across the whole type or method.
+        /// </summary>
+        public NullableContextAttribute(byte B)
+        {
+            Flag = B;
+        }
+    }
+}

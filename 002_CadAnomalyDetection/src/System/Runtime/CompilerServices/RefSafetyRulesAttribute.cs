@@ -1,0 +1,14 @@
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Module, AllowMultiple = false, Inherited = false)]
+    internal sealed partial class RefSafetyRulesAttribute : Attribute
+    {
+        /// <summary>
+        /// Stores the rules version as given, with no range check.
+        /// </summary>
+        public RefSafetyRulesAttribute(int I)
+        {
+            Version = I;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Windows;
+using System.Windows.Data;
+using CADViewer.Pay.Enums;
+
+namespace CADViewer.Pay.Converts;
+
+/// <summary>
+/// For radio-button binding. ConverterParameter must be an InvoiceHeadUpType value, because a plain
+/// string never matches. Unchecking returns DoNothing, so only the newly checked button writes
+/// back.
+/// </summary>
+public class InvoiceHeadUpTypeToBooleanConverter : IValueConverter
+{
+    public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+        if (value is InvoiceHeadUpType currentType && parameter is InvoiceHeadUpType targetTypeValue)
+        {
+            return currentType == targetTypeValue;
+        }
+        return false;
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+        if (value is bool isChecked && parameter is InvoiceHeadUpType targetTypeValue)
+        {
+            return isChecked ? targetTypeValue : Binding.DoNothing;
+        }
+        return Binding.DoNothing;
+    }
+}

@@ -1,0 +1,23 @@
+using System.CodeDom.Compiler;
+
+namespace Windows.Win32.System.DataExchange;
+
+[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.217+533aa1bddf.RR")]
+public enum DDE_CLIENT_TRANSACTION_TYPE : uint
+{
+    XTYP_ADVSTART = 4144,
+    XTYP_ADVSTOP = 32832,
+    XTYP_EXECUTE = 16464,
+    XTYP_POKE = 16528,
+    XTYP_REQUEST = 8368,
+    XTYP_ADVDATA = 16400,
+    XTYP_ADVREQ = 8226,
+    XTYP_CONNECT = 4194,
+    XTYP_CONNECT_CONFIRM = 32882,
+    XTYP_DISCONNECT = 32962,
+    XTYP_MONITOR = 33010,
+    XTYP_REGISTER = 32930,
+    XTYP_UNREGISTER = 32978,
+    XTYP_WILDCONNECT = 8418,
+    XTYP_XACT_COMPLETE = 32896,
+}

@@ -1,0 +1,20 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Runtime.InteropServices;
+using Windows.Win32.UI.Accessibility;
+
+namespace Windows.Win32;
+
+[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.217+533aa1bddf.RR")]
+public class UnhookWinEventSafeHandle : SafeHandle
+{
+    public UnhookWinEventSafeHandle() : base(INVALID_HANDLE_VALUE, true) { }
+
+    public UnhookWinEventSafeHandle(nint preexistingHandle, bool ownsHandle = true) : base(INVALID_HANDLE_VALUE, ownsHandle) => SetHandle(preexistingHandle);
+
+    public override bool IsInvalid => (long)this.handle == -1L || (long)this.handle == 0L;
+
+    protected override bool ReleaseHandle() => PInvoke.UnhookWinEvent((HWINEVENTHOOK)this.handle);
+
+    private static readonly nint INVALID_HANDLE_VALUE = new IntPtr(-1);
+}
