@@ -7,6 +7,7 @@ using CADImport;
 using CADViewer.Common.Extensions;
 using CADViewer.Common.Helper;
 using CADViewer.Common.Utils;
+using CADViewer.Utils;
 using CADViewer.ViewModel;
 using CADViewer.Windows;
 using Microsoft.VisualBasic.ApplicationServices;
@@ -82,9 +83,10 @@ namespace CADViewer
                     Torlavex.AppBase.AppIocEx.RegisterAccountManager<Torlavex.AppBase.Account.AccountManager>(Torlavex.AppBase.AppManager.Current.Ioc)));
 
             // Windows are created here on the UI thread. The background task only shows them
-            // through the dispatcher.
-            var startWindow = ViewModelLocator.Instance.AppStore.ShowPreloadWindow ? new Windows.AppStartWindow() : null;
+            // through the dispatcher. The main window is made first: WPF makes the first window
+            // made the application's MainWindow, whose Closing the content area hooks.
             _app.MainWindow = new MainWindow();
+            var startWindow = ViewModelLocator.Instance.AppStore.ShowPreloadWindow ? new Windows.AppStartWindow() : null;
             // Runs on a thread-pool thread, so any UI work inside must go through the Dispatcher.
             ViewModelLocator.Instance.AppStore.InitTask = Task.Run(async () =>
             {
@@ -115,7 +117,8 @@ namespace CADViewer
                 var isTaskExec = (e.CommandLine?.Count > 0 && (e.CommandLine?.FirstOrDefault() == "WindowStart_AssociationTip" || e.CommandLine?.FirstOrDefault() == "WindowStart_CouponPopup" || e.CommandLine?.FirstOrDefault()?.Equals("Uninstall") == true));
                 if (isTaskExec)
                 {
-                    ProcessTask(e.CommandLine?.FirstOrDefault());
+                    // The task's windows are made on the UI thread, as WPF requires.
+                    System.Windows.Application.Current.Dispatcher.Invoke(() => ProcessTask(e.CommandLine?.FirstOrDefault()));
                     // Task launches skip opening files.
                     return;
                 }
@@ -126,6 +129,11 @@ namespace CADViewer
                     if (e.CommandLine?.ToArray().Length > 0)
                     {
                         OpenFile(e.CommandLine?.ToArray());
+                    }
+                    else
+                    {
+                        // Without a file, the recent documents are offered, modally.
+                        new Windows.RecentDocView().ShowDialog();
                     }
                 });
             });

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using CADImport;
-using Win32Api;
 
 namespace CADViewer.Common
 {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using CadAnomalyDetection.ViewModel;
 
 namespace CadAnomalyDetection
 {
@@ -13,6 +14,7 @@ namespace CadAnomalyDetection
         {
             // Must run before using tbBtnExpand, which it assigns from the XAML.
             InitializeComponent();
+            Loaded += (sender, e) => MainWindowVm.Instance.LoadedCommand.Execute(null);
         }
     }
 }

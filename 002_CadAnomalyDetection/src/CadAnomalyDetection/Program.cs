@@ -38,13 +38,14 @@ namespace CadAnomalyDetection
                         // Read by the view model on load; only the first entry is used.
                         ApplicationInfo.Instance.Args = e.CommandLine.ToArray();
                         var app = new App();
+                        app.InitializeComponent();
                          AppStartConfig.SetAppLanguage("/CADViewer.Common;component/Langs");
                         var local = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
                         // Workspace is LocalApplicationData\{PackageName}_{Platform}\Stores, e.g.
                         // name "pkg" and platform "win" give ...\pkg_win\Stores.
                         LocalFileStore.Instance.SetWorkspace(System.IO.Path.Combine(local, $"{AppStartConfig.Current.PackageName}_{AppStartConfig.Current.Platform}", "Stores"));
                         app.MainWindow = new MainWindow();
-                        app.Run();
+                        app.Run(app.MainWindow);
                         
                     }
                 };

@@ -1,5 +1,3 @@
-using CADViewer.Controller;
-
 namespace CADViewer.Model;
 
 /// <summary>

@@ -85,15 +85,16 @@ namespace CADViewer.Model {
         /// </summary>
         public void Load() {
             // A missing file is only logged. Any other failure, such as an unparsable date key, is
-            // ignored and keeps the entries read so far.
+            // ignored and keeps the entries read so far. A reload replaces the entries, it does not
+            // add them a second time.
+            base.Clear();
+            var fileItems = new System.Collections.Generic.List<FileItem>();
             try {
                 using (FileStream stream = new FileStream(RecentFilePath, FileMode.Open, FileAccess.Read, FileShare.Read)) {
                     using (ResourceReader rr = new ResourceReader(stream)) {
                         var asm = rr.GetEnumerator();
                         while (asm.MoveNext()) {
-                            // Loading goes through this.Add, so the MaxCount limit also applies to
-                            // stored entries.
-                            this.Add(new FileItem(DateTime.Parse(asm.Key.ToString()), asm.Value.ToString()));
+                            fileItems.Add(new FileItem(DateTime.Parse(asm.Key.ToString()), asm.Value.ToString()));
                         }
 
                     }
@@ -104,7 +105,11 @@ namespace CADViewer.Model {
             }
             catch (Exception) {
             }
-
+            // The file keeps its entries in key-hash order, so they are added oldest first. Loading
+            // goes through this.Add, so the MaxCount limit also applies to stored entries.
+            foreach (var fileItem in System.Linq.Enumerable.OrderBy(fileItems, f => f.OperationDateTime)) {
+                this.Add(fileItem);
+            }
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
 using CADViewer.Common.Model;
-using CADViewer.EventMessage;
-using CADViewer.ViewControls;
 using CADViewer.ViewModel;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.ApplicationServices;

@@ -1,13 +1,11 @@
 using CADViewer.Common.Model;
 using CADViewer.Model;
 using CADViewer.Utils;
-using CADViewer.VM;
 using CADViewer.ViewModel;
 using HandyControl.Controls;
 using HandyControl.Data;
 using HandyControl.Interactivity;
 using Microsoft.Win32;
-using TorlaVex.Common;
 using System;
 using System.IO;
 using System.Linq;
@@ -36,7 +34,7 @@ namespace CADViewer.View
             try
             {
                 //主窗体关闭后，删除shx目录及文件
-                Directory.Delete(AppInfo.Current.UserDataSHXDirectory, true);
+                Directory.Delete(AppStartConfig.Current.UserDataSHXDirectory, true);
                 // With no open tabs there is nothing to save.
                 if (tabItems.Items.Count > 0)
                 {
@@ -60,6 +58,34 @@ namespace CADViewer.View
             }
             catch (Exception)
             {
+            }
+        }
+
+        /// <summary>
+        /// Puts the 2D tab's engine control into the tab's host; the tab control reuses the host
+        /// when another tab is selected.
+        /// </summary>
+        private void Host_Loaded(object sender, RoutedEventArgs e)
+        {
+            var host = (System.Windows.Forms.Integration.WindowsFormsHost)sender;
+            host.Child = host.DataContext switch
+            {
+                CADImageItem item => item.CADEditor,
+                CADViewerXItem item => item.CADEditor,
+                _ => null,
+            };
+        }
+
+        private void Host_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            Host_Loaded(sender, null);
+        }
+
+        private void Tree3D_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (((FrameworkElement)sender).DataContext is CAD3DImageItem item)
+            {
+                item.SelectTree3DItem = e.NewValue as Tree3DItem;
             }
         }
 

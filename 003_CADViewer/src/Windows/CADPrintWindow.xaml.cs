@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using CADImport.CADImportControls;
 using CADViewer.ViewModel;
 
 namespace CADViewer.Windows
@@ -15,6 +16,25 @@ namespace CADViewer.Windows
         public CADPrintWindow()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Previews and prints the drawing of this editor through CADPrintWindowVM.
+        /// </summary>
+        public CADPrintWindow(CADEditorControl cADEditor) : this()
+        {
+            var vm = CADPrintWindowVM.Current;
+            vm.cADEditor = cADEditor;
+            DataContext = vm;
+            // The size and paper handlers resize the picture box, which the view model has only
+            // after its load command.
+            Loaded += (sender, e) =>
+            {
+                vm.Loaded(sender, e);
+                vm.OnLoadCommand.Execute(cadPic);
+                SizeChanged += (s, args) => vm.OnSizeChangedCommand.Execute(null);
+                cbPaper.SelectionChanged += (s, args) => vm.PaperSizeChangedCommand.Execute(null);
+            };
         }
     }
 }

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using CADViewer.ViewModels;
+using CADViewer.ViewModel;
 using CADViewer.Views.Settings;
 using WindowsEx = CADViewer.Commons.WindowsEx;
 
@@ -11,16 +11,15 @@ namespace CADViewer.Windows;
 public partial class CADSettingWindow
 {
     /// <summary>
-    /// The view model gets this window before Initialize runs, so the window is available during
-    /// initialization.
+    /// The view model reads the saved settings when it is made, and gets this window on Loaded, so
+    /// Apply can close it.
     /// </summary>
     public CADSettingWindow()
     {
         InitializeComponent();
-        var model = new CADSettingVM();
+        var model = new CadSettingVm();
         DataContext = model;
-        model.Model.Window = this;
-        model.Initialize();
+        Loaded += model.Loaded;
         WindowsEx.DisableMinimizeButtonAndIcon(this);
     }
 }

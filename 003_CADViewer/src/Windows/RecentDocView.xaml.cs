@@ -1,6 +1,6 @@
 using System.Windows;
-using CADViewer.ViewModels;
 using CADViewer.Common.Model;
+using CADViewer.ViewModel;
 
 namespace CADViewer.Windows;
 
@@ -15,5 +15,10 @@ public partial class RecentDocView
     public RecentDocView()
     {
         InitializeComponent();
+        Loaded += (sender, e) =>
+        {
+            RecentDocViewModel.Current.Loaded(sender, e);
+            RecentDocViewModel.Current.OnLoadCommand.Execute(null);
+        };
     }
 }

@@ -1,6 +1,5 @@
 using CADViewer.Common.Analysis;
 using CADViewer.Common.Model;
-using CADViewer.Common.Utils.MonitorUtils;
 using CADViewer.Pay.ViewModel;
 using Torlavex.AppBase;
 using Torlavex.Models;

@@ -90,7 +90,9 @@ namespace CADViewer.Common.ABTest
         // A组 开免一天入口检测是否已经领取过免一天入口，也可以多次领取
         A = 1,
         // B组 不开免一天入口检测，不管有没有领取过免一天入口，只能领一次
-        Contrast = 2
+        Contrast = 2,
+        // 开免一天入口
+        Open = 3
 
     }
 
@@ -119,7 +121,9 @@ namespace CADViewer.Common.ABTest
         // 关闭双赋值逻辑（仅绑定PDF）
         A = 1,
         // 对照组（沿用原逻辑，同时绑定CAD和PDF）
-        Contrast = 2
+        Contrast = 2,
+        // 显示文件关联设置
+        Open = 3
     }
 
     /// <summary>
@@ -221,6 +225,10 @@ namespace CADViewer.Common.ABTest
         A = 0,
         // 对照组
         Contrast = 1,
+        Test = 2,
+        // 已领取优惠券
+        HadCoupons = 3,
+        New = 4,
     }
 
     /// <summary>
@@ -232,6 +240,10 @@ namespace CADViewer.Common.ABTest
         Contrast = 0,
         // A组
         A = 1,
+        // 显示监听文件及打开设置
+        Open = 2,
+        // 监听文件并直接打开
+        Dev1CompleteMonitoring = 3,
     }
 
     /// <summary>
@@ -242,6 +254,80 @@ namespace CADViewer.Common.ABTest
         // 默认
         Default = 0,
         // A组
-        A = 1
+        A = 1,
+        // 取消预览
+        False = 2
+    }
+
+    /// <summary>
+    /// 价格调整AB测试 20241108
+    /// </summary>
+    public enum QH360PriceTest
+    {
+        Default = 0,
+        Group1 = 1
+    }
+
+    /// <summary>
+    /// SHX及图框AB测试 20240612
+    /// </summary>
+    public enum QH360SHXTest
+    {
+        Default = 0
+    }
+
+    /// <summary>
+    /// 试用次数AB测试 20240802
+    /// </summary>
+    public enum TrialCountTest
+    {
+        Default = 0
+    }
+
+    /// <summary>
+    /// 试用文件打开限次AB测试 20240904
+    /// </summary>
+    public enum QH360LimitTwiceTest
+    {
+        Default = 0
+    }
+
+    /// <summary>
+    /// SDK版本AB测试 20240910
+    /// </summary>
+    public enum QH360SDKVersionTest
+    {
+        Default = 0,
+        // CADViewerX SDK
+        Spire = 1
+    }
+
+    /// <summary>
+    /// 试用策略AB测试 20250616
+    /// </summary>
+    public enum TrialStrategyTest
+    {
+        Default = 0
+    }
+
+    /// <summary>
+    /// 新AB测试 20250923 价格方案AB测试
+    /// </summary>
+    public enum Price20250923Type
+    {
+        Default = 0,
+        Test = 1,
+        BasePrice = 2,
+        Group3 = 3,
+        NewOpen = 4
+    }
+
+    /// <summary>
+    /// 新AB测试 试用改包月优化 20251226
+    /// </summary>
+    public enum Subscription20251226Type
+    {
+        Default = 0,
+        New = 1
     }
 }

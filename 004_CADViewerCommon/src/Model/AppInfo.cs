@@ -1,21 +1,28 @@
-using TorlaVex.Common.Enums;
+using Torlavex.Models.App;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace CADViewer.Common.Model
 {
-    public class AppInfo : INotifyPropertyChanged
+    /// <summary>
+    /// The application's identity, paths and settings. Platform and the settings below come from the
+    /// program's config file (appSettings), so one build runs as any platform.
+    /// </summary>
+    public class AppStartConfig : INotifyPropertyChanged
     {
         /// <summary>
         /// 唯一实例对象
         /// </summary>
-        private static readonly Lazy<AppInfo> _instance = new Lazy<AppInfo>(() => new AppInfo(), true);
+        private static readonly Lazy<AppStartConfig> _instance = new Lazy<AppStartConfig>(() => new AppStartConfig(), true);
 
-        public static AppInfo Current
+        public static AppStartConfig Current
         {
             get { return _instance.Value; }
         }
@@ -58,17 +65,16 @@ namespace CADViewer.Common.Model
         /// <summary>
         /// 当前登录方式
         /// </summary>
-        private DataServicesPlatform platform { get; set; }
+        private PublishPlatform platform { get; set; } = Enum.TryParse(Setting("Platform"), out PublishPlatform configured) ? configured : default;
 
         /// <summary>
         /// 当前登录方式
         /// </summary>
-        public DataServicesPlatform Platform
+        public PublishPlatform Platform
         {
             get => platform;
             set => platform = value;
         }
-        public bool IsSemPlatform => Platform == DataServicesPlatform.EMSQH || Platform == DataServicesPlatform.EMSBingDing;
         #endregion
 
         #region 执行程序信息
@@ -339,18 +345,8 @@ namespace CADViewer.Common.Model
             {
                 switch (Platform)
                 {
-                    case DataServicesPlatform.QHIJSJM:
-                        return "LXCADViewer";
-                    case DataServicesPlatform.TorlaVexIJSJM:
-                        return "QHCADViewer";
-                    case DataServicesPlatform.EMSQH:
-                        return "QHSEMCADViewer";
-                    case DataServicesPlatform.EMSBingDing:
-                        return "BDSEMCADViewer"; //sem使用钉钉的前缀
-                    case DataServicesPlatform.MSZY:
+                    case PublishPlatform.MicrosoftStore:
                         return "MSCADViewer";
-                    case DataServicesPlatform.InnerPlatform:
-                        return "InnerCADViewer";//内部开发
                     default:
                         return "CADViewer";
                 }
@@ -387,6 +383,35 @@ namespace CADViewer.Common.Model
 
 
 
+        #region 配置文件
+        /// <summary>
+        /// 内核版本，价格方案按它区分（如 1020、1030、1011）
+        /// </summary>
+        public string VersionCore { get; set; } = Setting("VersionCore");
+
+        /// <summary>
+        /// 360联运 AppId
+        /// </summary>
+        public string QiHuIntermodalAppId { get; set; } = Setting("QiHuIntermodalAppId");
+
+        /// <summary>
+        /// 360联运 AppSecret
+        /// </summary>
+        public string QiHuIntermodalAppSecret { get; set; } = Setting("QiHuIntermodalAppSecret");
+
+        /// <summary>
+        /// 360联运 Qid
+        /// </summary>
+        public ulong QiHuIntermodalQid { get; set; } = ulong.TryParse(Setting("QiHuIntermodalQid"), out var qid) ? qid : 0;
+
+        /// <summary>
+        /// A/B实验配置所在的地址，其下是 CadABTestConfig_{Platform}.json
+        /// </summary>
+        public string ABTestConfigUrl { get; set; } = Setting("ABTestConfigUrl");
+
+        private static string Setting(string key) => ConfigurationManager.AppSettings[key];
+        #endregion
+
         #region INotifyPropertyChanged
         public event PropertyChangedEventHandler PropertyChanged;
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
@@ -396,7 +421,7 @@ namespace CADViewer.Common.Model
         #endregion
         #region 操作
 
-        public bool Init(Action<AppInfo> initAction)
+        public bool Init(Action<AppStartConfig> initAction)
         {
             try
             {
@@ -406,6 +431,40 @@ namespace CADViewer.Common.Model
             catch
             {
                 return false;
+            }
+        }
+        /// <summary>
+        /// Merges &lt;basePath&gt;/&lt;UI culture&gt;.xaml, else &lt;basePath&gt;/en-US.xaml, into the application's
+        /// resources, last, so its keys win.
+        /// </summary>
+        public static void SetAppLanguage(string basePath)
+        {
+            List<ResourceDictionary> list = new List<ResourceDictionary>();
+            foreach (ResourceDictionary res in Application.Current.Resources.MergedDictionaries)
+            {
+                list.Add(res);
+            }
+            var reqUri = basePath + "/" + System.Globalization.CultureInfo.CurrentUICulture.Name + ".xaml";
+
+            var resource = list.FirstOrDefault(d => reqUri.Equals(d.Source?.OriginalString)) ?? LoadDictionary(reqUri);
+            if (resource == null)
+            {
+                reqUri = basePath + "/en-US.xaml";
+                resource = list.FirstOrDefault(d => reqUri.Equals(d.Source?.OriginalString)) ?? LoadDictionary(reqUri);
+            }
+            Application.Current.Resources.MergedDictionaries.Remove(resource);
+            Application.Current.Resources.MergedDictionaries.Add(resource);
+        }
+
+        private static ResourceDictionary LoadDictionary(string uri)
+        {
+            try
+            {
+                return new ResourceDictionary { Source = new Uri(uri, UriKind.RelativeOrAbsolute) };
+            }
+            catch (IOException)
+            {
+                return null;
             }
         }
         #endregion

@@ -39,7 +39,7 @@ namespace CADViewer.Common.Model
         /// 获取MD5加密值
         public string GetSign()
         {
-            string str = "noncestr=" + noncestr + "&timestamp=" + timestamp + "&key=" + AppInfo.Current.AuthKey;
+            string str = "noncestr=" + noncestr + "&timestamp=" + timestamp + "&key=" + AppStartConfig.Current.AuthKey;
             str = GetMD5WithString(str).ToUpper(); ;
             return str;
         }

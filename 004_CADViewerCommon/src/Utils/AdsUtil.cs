@@ -4,7 +4,7 @@ namespace CADViewer.Common.Utils
 {
     public class AdsUtil
     {
-        public static void DisplayAds(string code,bool attachToWindow=false, Window window = null)
+        public static void DisplayAds(string code,bool showCloseNotice=false, Window ownerWindow = null)
         {
         }
     }

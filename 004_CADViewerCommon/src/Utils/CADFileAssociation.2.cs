@@ -34,7 +34,7 @@ namespace CADViewer.Common.Utils
                 var commandForOpen = $"\"{applicationPath}\" \"%1\"";
                 foreach (var fileFormat in SupportedFileFormats)
                 {
-                    progId = AppInfo.Current.ProgIdPrefix + fileFormat;
+                    progId = AppStartConfig.Current.ProgIdPrefix + fileFormat;
                     if (!flush && !CADFileAssociationHelpr.IsAssociated(fileFormat, progId))
                     {
                         flush = true;

@@ -1,5 +1,4 @@
 using CADViewer.Common.Analysis;
-using CADViewer.Common.Configure;
 using CADViewer.Common.Model;
 using CADViewer.Pay.Utils;
 using Torlavex.AppBase;

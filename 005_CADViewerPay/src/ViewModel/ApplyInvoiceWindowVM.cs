@@ -56,7 +56,7 @@ namespace CADViewer.Pay.ViewModel
         private async void Submit()
         {
             // Users who are not logged in or not members get no message and nothing is sent.
-            if (!AppManager.Current.Account.IsLogin || !ViewModel.ViewModelLocator.Instance.AppStore.IsVip)
+            if (!AppManager.Current.Account.IsLogin || !ViewModelLocator.Instance.AppStore.IsVip)
                 return;
             // Order number, title, tax number, address and phone are required. Email, bank fields
             // and remark may be left blank and go out as empty strings.

@@ -35,7 +35,7 @@ namespace CADViewer.Pay.ViewModel
         private bool _show4Goods = false;
 
         private int _tabIndex;
-        public override string WindowName => nameof(MainVipPage);
+        public override string WindowName => "MainVipPage";
 
         public string DriverId => AppManager.Current.Account.User.DeviceUserId;
 

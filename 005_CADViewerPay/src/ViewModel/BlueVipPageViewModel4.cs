@@ -1,5 +1,4 @@
 using System;
-using Torlavex.UI.FrameWork;
 using Torlavex.UI.Mvvm;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,7 +20,6 @@ using CADViewer.Pay.Extended;
 using CADViewer.Pay.Helper;
 using CADViewer.Pay.Utils;
 using CADViewer.Pay.View;
-using Torlavex.AppBase.License;
 using Torlavex.Models.App;
 using Newtonsoft.Json;
 using QRCoder;

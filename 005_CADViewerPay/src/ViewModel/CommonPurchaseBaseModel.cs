@@ -12,7 +12,6 @@ using Torlavex.AppBase.Pay;
 using Torlavex.Qh360Api;
 using Torlavex.Models.App;
 using Torlavex.Qh360Sdk.Models;
-using Torlavex.Server.Api.Rpc;
 using Application = System.Windows.Application;
 using System.Collections.Generic;
 using System.Linq;

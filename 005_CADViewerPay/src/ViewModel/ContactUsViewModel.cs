@@ -1,7 +1,6 @@
 using Torlavex.AppBase;
 using Torlavex.AppBase.Account;
 using Torlavex.UI;
-using Torlavex.UI.FrameWork;
 using System;
 using System.Windows;
 using System.Windows.Controls;

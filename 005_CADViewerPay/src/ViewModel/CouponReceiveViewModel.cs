@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using CADViewer.Common.ABTest;
-using CADViewer.Common.Extended;
 using CADViewer.Common.Mvvm;
 using HandyControl.Tools.Extension;
 using Torlavex.AppBase;
@@ -10,7 +9,6 @@ using Torlavex.Models.App;
 using Torlavex.Qh360Api;
 using Torlavex.Qh360Sdk;
 using Torlavex.Qh360Sdk.Models;
-using Torlavex.Server.Api.Rpc;
 
 namespace CADViewer.Pay.ViewModel
 {

@@ -1,6 +1,5 @@
 using CADViewer.Common.Analysis;
 using CADViewer.Common.Helper;
-using CADViewer.Common.UI;
 using CADViewer.Common.Utils;
 using CADViewer.Pay.Helper;
 using CADViewer.Pay.Utils;

@@ -16,9 +16,6 @@ using System.Windows;
 using CADViewer.Pay.Helper;
 using CADViewer.Common.Analysis;
 using CADViewer.Pay.View;
-using Torlavex.Server.Api.Dto;
-using Torlavex.Server.Api;
-using CADViewer.Common.Api;
 using CADViewer.Pay.Windows;
 using CADViewer.Pay.Service;
 using CADViewer.Common.ABTest;
@@ -215,7 +212,7 @@ namespace CADViewer.Pay.ViewModel
             switch (AppManager.Current.AppInfo.Platform)
                 {
                     case PublishPlatform.MicrosoftStore:
-                        if (Application.Current.Windows.OfType<MicrosoftVipView>().Any())
+                        if (Application.Current.Windows.OfType<MicrosoftVipView2>().Any())
                         {
                             return;
                         }

@@ -3,6 +3,7 @@ namespace System.Runtime.CompilerServices
     [AttributeUsage(AttributeTargets.Event | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.GenericParameter | AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableAttribute : Attribute
     {
+        public readonly byte[] NullableFlags;
         /// <summary>
         /// A single flag is stored as a one-element array so both constructors yield the same
         /// shape.

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using CADImport;
+using CADViewer.Helper;
+using Xunit;
+
+namespace CADViewer.Tests.Cad
+{
+    public class CADEntityHelpTests
+    {
+        private static CADEntityCollection Drawing()
+        {
+            var box = new DRect(0, 10, 10, 0);
+            return new CADEntityCollection
+            {
+                new CADCircle { EntType = "CIRCLE", EntName = "1A", Color = Color.Red, Point = new DPoint(5, 5, 0), Radius = 5, Box = box },
+                new CADPolyLine { EntType = "LWPOLYLINE", EntName = "1B", Color = Color.Blue, Box = box, Vertexes = new List<DPoint> { new DPoint(0, 0, 0), new DPoint(10, 10, 0) } },
+            };
+        }
+
+        [Fact]
+        public void CopiedEntities_CompareEqual()
+        {
+            var original = Drawing();
+
+            var copy = CADEntityHelp.CopyEntities(original);
+
+            Assert.NotSame(original[0], copy[0]);
+            Assert.True(CADEntityHelp.AreEntityListsEqual(original.ToList(), copy.ToList()));
+        }
+
+        [Fact]
+        public void ChangedCircleRadius_ComparesUnequal()
+        {
+            var original = Drawing();
+            var copy = CADEntityHelp.CopyEntities(original);
+
+            ((CADCircle)copy[0]).Radius = 6;
+
+            Assert.False(CADEntityHelp.AreEntityListsEqual(original.ToList(), copy.ToList()));
+        }
+
+        [Fact]
+        public void ChangedColor_ComparesUnequal()
+        {
+            var original = Drawing();
+            var copy = CADEntityHelp.CopyEntities(original);
+
+            copy[1].Color = Color.Green;
+
+            Assert.False(CADEntityHelp.AreEntitiesEqual(original[1], copy[1]));
+        }
+
+        [Fact]
+        public void DeletedEntity_ComparesUnequal()
+        {
+            var original = Drawing();
+            var copy = CADEntityHelp.CopyEntities(original);
+
+            copy.RemoveAt(1);
+
+            Assert.False(CADEntityHelp.AreEntityListsEqual(original.ToList(), copy.ToList()));
+        }
+    }
+}
