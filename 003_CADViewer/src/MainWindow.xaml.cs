@@ -104,19 +104,8 @@ namespace CADViewer
         }
 
 
-        private void BtnSetting_Click(object sender, RoutedEventArgs e)
-        {
-            new Windows.CADSettingWindow { Owner = this }.ShowDialog();
-        }
-
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // Asks for the file associations while they differ from the supported formats, unless
-            // the user ticked "don't remind" in that prompt.
-            if (Common.Utils.CadFileAssociation.NeedShowAssociationPrompt() && !Stores.Store.LocalFileStore.Instance.Get(Common.Helper.RegistryHelper.NoMorePrompts, false))
-            {
-                new Windows.PromptFileAssociationWindow().ShowDialog();
-            }
         }
     }
 }

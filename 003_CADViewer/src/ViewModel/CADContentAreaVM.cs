@@ -86,11 +86,7 @@ namespace CADViewer.ViewModel
             var fileName = Path.GetFileName(filePath);
             if (CadFileAssociation.Supported3DFileFormats.Contains(extension))
             {
-                var design = new Design();
-                design.ReadFile(filePath);
-                var item3D = new CAD3DImageItem(design, filePath, fileName);
-                item3D.PopulateTree(design.Entities);
-                return item3D;
+                return Load3DItem(filePath, fileName);
             }
 
             if (AppToolBarVM.Current.SDKType == SDKType.CADViewerX)
@@ -106,6 +102,16 @@ namespace CADViewer.ViewModel
             item.OriginalEntities = CADEntityHelp.CopyEntities(item.CADEditor.Image.Entities);
             item.FileSaveStatus = FileSaveStatus.Saved;
             return item;
+        }
+
+        // Kept apart from LoadItem so that opening a 2D drawing does not load the 3D engine's types.
+        private static IBaseCADItem Load3DItem(string filePath, string fileName)
+        {
+            var design = new Design();
+            design.ReadFile(filePath);
+            var item3D = new CAD3DImageItem(design, filePath, fileName);
+            item3D.PopulateTree(design.Entities);
+            return item3D;
         }
 
         public void OpenRecentFile(string filePath)

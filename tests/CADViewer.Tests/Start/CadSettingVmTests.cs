@@ -1,11 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Windows.Input;
 using CADViewer.Common.ABTest;
 using CADViewer.Common.Helper;
 using CADViewer.Common.Model;
-using System.Collections.ObjectModel;
-using System.Windows.Input;
 using Microsoft.Win32;
 using Stores.Store;
 using Xunit;
@@ -30,7 +30,17 @@ namespace CADViewer.Tests.Start
 
         public void Dispose()
         {
-            Registry.SetValue(AppStartConfig.Current.AppRegPath, RegistryHelper.CadAssociation, _savedAssociation ?? "");
+            if (_savedAssociation != null)
+            {
+                Registry.SetValue(AppStartConfig.Current.AppRegPath, RegistryHelper.CadAssociation, _savedAssociation);
+            }
+            else
+            {
+                using (var key = Registry.CurrentUser.OpenSubKey(AppStartConfig.Current.AppRegPath.Substring(@"HKEY_CURRENT_USER\".Length), true))
+                {
+                    key?.DeleteValue(RegistryHelper.CadAssociation, false);
+                }
+            }
             ABTestInfo.CurrentQhuFileAssociation = FileAssociate.Default;
             ABTestInfo.MonitoringFileAndOpen20260107Role = MonitoringFileAndOpen20260107Type.Contrast;
             Directory.Delete(_workspace, true);

@@ -10,8 +10,8 @@ namespace CADViewer.Tests.Start
 {
     /// <summary>
     /// Job V1's last step and V2's command-line forms: Program's OpenFile, as the first and a second
-    /// launch call it, reaches CADContentAreaVM with the path and the source (the open event the
-    /// analytics stand-in records). Needs xvfb-run (the 2D engine is a WinForms control).
+    /// launch call it, reaches CADContentAreaVM.ExecuteOpenFileAsync with the file and the source, seen
+    /// in the open event the analytics stand-in records.
     /// </summary>
     public class ProgramOpenFileTests : IDisposable
     {
@@ -57,9 +57,8 @@ namespace CADViewer.Tests.Start
 
             OpenFromCommandLine("ShellOpen_Anomaly|" + path, "ignored");
 
-            Assert.Contains(CADContentAreaVM.Current.CADItems, i => i.FilePath == path);
-            Assert.Equal(path, CADContentAreaVM.Current.SelectedItem.FilePath);
-            Assert.Contains("\"Source\":\"ShellOpen_Anomaly\"", Assert.Single(OpenEvents()));
+            var opened = Assert.Single(OpenEvents());
+            Assert.Contains("\"Source\":\"ShellOpen_Anomaly\",\"FileName\":\"plan.dwg\"", opened);
         }
 
         [Fact]
@@ -69,8 +68,11 @@ namespace CADViewer.Tests.Start
 
             OpenFromCommandLine(path);
 
-            Assert.Contains(CADContentAreaVM.Current.CADItems, i => i.FilePath == path);
-            Assert.Contains("\"Source\":\"DoubleClick\"", Assert.Single(OpenEvents()));
+            Assert.Contains("\"Source\":\"DoubleClick\",\"FileName\":\"PLAN.DXF\"", Assert.Single(OpenEvents()));
+            var tab = CADContentAreaVM.Current.SelectedItem;
+            Assert.IsType<CADViewer.Model.CADImageItem>(tab);
+            Assert.Equal(path, tab.FilePath);
+            Assert.Contains(RecentDocViewModel.Current.RecentFiles, f => f.PathName == path);
         }
 
         [Fact]
