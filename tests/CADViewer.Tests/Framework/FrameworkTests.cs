@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Stores.Store;
@@ -17,24 +16,8 @@ namespace CADViewer.Tests.Framework
     /// The framework's managers registered as 003 Program.cs does, over the goods/order service
     /// stand-in and a local store in a temporary folder.
     /// </summary>
-    public class FrameworkTests : IDisposable
+    public class FrameworkTests : ProgramManagersTestBase
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "fw-tests-" + Guid.NewGuid().ToString("N"));
-
-        public FrameworkTests()
-        {
-            LocalFileStore.Instance.SetWorkspace(Path.Combine(_folder, "Stores"));
-            AppManager.Current.ServerAppConfig = new ServerAppConfig { DataDirectory = Path.Combine(_folder, "Server") };
-            AppIocEx.RegisterDataManager<Torlavex.AppBase.Data.DataManager>(
-                AppIocEx.RegisterPaymentManager<Torlavex.AppBase.Pay.PaymentManager>(
-                    AppIocEx.RegisterAccountManager<Torlavex.AppBase.Account.AccountManager>(AppManager.Current.Ioc)));
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         private async Task<List<User>> AutoLoginAsync()
         {
             var users = new List<User>();

@@ -1,11 +1,9 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using CADViewer.Pay.Helper;
-using Stores.Store;
 using Torlavex.AppBase;
 using Torlavex.Models.App;
-using Torlavex.Server;
+using CADViewer.Tests.Framework;
 using Xunit;
 
 namespace CADViewer.Tests.Pay
@@ -14,23 +12,8 @@ namespace CADViewer.Tests.Pay
     /// Pay-per-use counts: what is left, and using them up through the account manager on the
     /// order service stand-in.
     /// </summary>
-    public class UserFunctionItemHelpTests : IDisposable
+    public class UserFunctionItemHelpTests : ProgramManagersTestBase
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "pay-tests-" + Guid.NewGuid().ToString("N"));
-
-        public UserFunctionItemHelpTests()
-        {
-            LocalFileStore.Instance.SetWorkspace(Path.Combine(_folder, "Stores"));
-            AppManager.Current.ServerAppConfig = new ServerAppConfig { DataDirectory = Path.Combine(_folder, "Server") };
-            AppIocEx.RegisterDataManager<Torlavex.AppBase.Data.DataManager>(
-                AppIocEx.RegisterAccountManager<Torlavex.AppBase.Account.AccountManager>(AppManager.Current.Ioc));
-        }
-
-        public void Dispose()
-        {
-            if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
-        }
-
         private static UserFunctionItem[] Items() => new[]
         {
             new UserFunctionItem { FunctionId = "Export", UseNumber = 1 },

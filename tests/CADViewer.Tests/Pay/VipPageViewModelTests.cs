@@ -1,14 +1,12 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using CADViewer.Common.ABTest;
 using CADViewer.Common.Helper;
 using CADViewer.Pay.ViewModel;
-using Stores.Store;
 using Torlavex.AppBase;
 using Torlavex.Models.App;
-using Torlavex.Server;
+using CADViewer.Tests.Framework;
 using Xunit;
 
 namespace CADViewer.Tests.Pay
@@ -16,27 +14,15 @@ namespace CADViewer.Tests.Pay
     /// <summary>
     /// The VIP page's goods as the page loads them from the goods service stand-in (job P2).
     /// </summary>
-    public class VipPageViewModelTests : IDisposable
+    public class VipPageViewModelTests : ProgramManagersTestBase
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "pay-tests-" + Guid.NewGuid().ToString("N"));
-
         public VipPageViewModelTests()
         {
-            LocalFileStore.Instance.SetWorkspace(Path.Combine(_folder, "Stores"));
-            AppManager.Current.ServerAppConfig = new ServerAppConfig { DataDirectory = Path.Combine(_folder, "Server") };
             AppManager.Current.IsTestEnvironment = false;
             AppManager.Current.AppInfo.Platform = PublishPlatform.QianCad;
             ABTestInfo.Price20250923Role = Price20250923Type.Default;
             ABTestInfo.Coupons20251225Role = Coupons20251225Type.Contrast;
             ABTestInfo.Subscription20251226Role = Subscription20251226Type.Default;
-            AppIocEx.RegisterDataManager<Torlavex.AppBase.Data.DataManager>(
-                AppIocEx.RegisterPaymentManager<Torlavex.AppBase.Pay.PaymentManager>(
-                    AppIocEx.RegisterAccountManager<Torlavex.AppBase.Account.AccountManager>(AppManager.Current.Ioc)));
-        }
-
-        public void Dispose()
-        {
-            if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
-using Stores.Store;
 using Torlavex.AppBase;
 using Torlavex.AppBase.Pay;
 using Torlavex.Models.App;
@@ -9,6 +7,7 @@ using Torlavex.Qh360Sdk;
 using Torlavex.Qh360Sdk.Models;
 using Torlavex.Server;
 using Torlavex.Server.Models;
+using CADViewer.Tests.Framework;
 using Xunit;
 
 namespace CADViewer.Tests.Qh360Sdk
@@ -17,24 +16,17 @@ namespace CADViewer.Tests.Qh360Sdk
     /// Job P4: 007's 360 QR pay registered as TorlavexInitializer registers it on a 360 platform, over the
     /// native 360 SDK stand-in (stubs/Qh360Sdk) and the order service stand-in.
     /// </summary>
-    public class Qh360PayTests : IDisposable
+    public class Qh360PayTests : ProgramManagersTestBase
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "qh360-tests-" + Guid.NewGuid().ToString("N"));
-
         public Qh360PayTests()
         {
-            LocalFileStore.Instance.SetWorkspace(Path.Combine(_folder, "Stores"));
-            AppManager.Current.ServerAppConfig = new ServerAppConfig { DataDirectory = Path.Combine(_folder, "Server") };
             AppManager.Current.AppInfo = new AppInfo { Platform = PublishPlatform.BeltevikQh360Pay, Version = "1.0.0" };
-            AppIocEx.RegisterDataManager<Torlavex.AppBase.Data.DataManager>(
-                AppIocEx.RegisterPaymentManager<Torlavex.AppBase.Pay.PaymentManager>(
-                    AppIocEx.RegisterAccountManager<Torlavex.AppBase.Account.AccountManager>(AppManager.Current.Ioc)));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Qh360SdkHelper.Uninit();
-            Directory.Delete(_folder, true);
+            base.Dispose();
         }
 
         [Fact]
