@@ -30,10 +30,11 @@ namespace CADViewer
             // Startup fires only in the first instance. Later launches raise StartupNextInstance
             // in this process instead.
             _wrapper.Startup += (sender, e) => { RunStartupAsync(e); };
-            // Brings the running window forward, then handles the second launch's arguments here.
+            // Brings the running window forward (showing it if a task launch left it hidden), then
+            // handles the second launch's arguments here.
             _wrapper.StartupNextInstance += (sender, e) =>
             {
-                TopMostTool.TopMostWindows(Application.Current?.MainWindow);
+                TopMostTool.TopMostWindows();
                 if (e.CommandLine?.ToArray().Length > 0)
                 {
                     // These two keywords are treated as tasks, not as file paths.
@@ -91,6 +92,8 @@ namespace CADViewer
             ViewModelLocator.Instance.AppStore.InitTask = Task.Run(async () =>
             {
                 await Common.Utils.TorlavexInitializer.StartupInit();
+                // The engine is chosen by the A/B group, which is known only from here.
+                AppToolBarVM.Current.OnLoadCommand.Execute(null);
 
                 if (Common.ABTest.ABTestInfo.PreviewABTest20260121Role == Common.ABTest.PreviewABTest20260121Type.False)
                 {
@@ -138,8 +141,9 @@ namespace CADViewer
                 });
             });
 
-            // Without the preload window, the main window is shown directly.
-            if (ViewModelLocator.Instance.AppStore.ShowPreloadWindow == false)
+            // Without the preload window, the main window is shown directly; the two window tasks
+            // show only their own window.
+            if (ViewModelLocator.Instance.AppStore.ShowPreloadWindow == false && e.CommandLine?.FirstOrDefault() != "WindowStart_AssociationTip" && e.CommandLine?.FirstOrDefault() != "WindowStart_CouponPopup")
                 _app.MainWindow.Show();
             // Blocks until the application exits.
             _app.Run();
@@ -179,16 +183,19 @@ namespace CADViewer
             {
                 case "WindowStart_AssociationTip":
                     // The prompt appears only if an association changed. Otherwise this launch
-                    // exits at once.
+                    // exits at once, unless it reached a viewer whose main window is shown.
                     if (CadFileAssociation.IsCadAssociatedChange() || CadFileAssociation.IsImageAssociatedChange())
                         new WindowStartAssociationPrompt().Show();
-                    else
+                    else if (!WindowStartAssociationPrompt.IsMainWindowShown())
                         Environment.Exit(0);
                     break;
                 case "WindowStart_CouponPopup":
-                    // The coupon window is shown only to non-VIP users.
+                    // The coupon window is shown only to non-VIP users; otherwise a launch with no
+                    // main window shown exits.
                     if (Torlavex.AppBase.AppManager.Current.Account.User.IsVip == false)
                         new WindowStartCouponPopupWindow().Show();
+                    else if (!WindowStartCouponPopupWindow.IsMainWindowShown())
+                        Environment.Exit(0);
                     break;
                 case "Uninstall":
                     {
