@@ -6,7 +6,7 @@ namespace CADImport
     public static class CADConst
     {
         /// <summary>
-        /// ".dxf" gives DXF; ".jpeg" and ".tiff" give JPG and TIF; an extension with no format gives Unknown.
+        /// ".dxf" gives DXF; ".jpeg" and ".tiff" give JPG and TIF, the other plotter extensions HPGL; an extension with no format gives Unknown.
         /// </summary>
         public static FileFormat GetFileFotmat(string extension)
         {
@@ -18,6 +18,10 @@ namespace CADImport
             if (name == "TIFF")
             {
                 return FileFormat.TIF;
+            }
+            if (name == "HG" || name == "GL" || name == "GL2" || name == "PRN" || name == "SPL")
+            {
+                return FileFormat.HPGL;
             }
             return name.Length > 0 && char.IsLetter(name[0]) && Enum.TryParse(name, out FileFormat format) ? format : FileFormat.Unknown;
         }
