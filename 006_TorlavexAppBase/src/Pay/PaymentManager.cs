@@ -14,7 +14,7 @@ namespace Torlavex.AppBase.Pay
 {
     /// <summary>
     /// Keeps the registered pays in order. With none registered, the goods service's own QR pays
-    /// (WeChat and Alipay) are used. Goods come from the goods service unless a pay is made the
+    /// (WeChat and Alipay) are offered; they can be asked for by name in any case. Goods come from the goods service unless a pay is made the
     /// goods source.
     /// </summary>
     public class PaymentManager : IPaymentManager
@@ -66,17 +66,20 @@ namespace Torlavex.AppBase.Pay
 
         private IEnumerable<KeyValuePair<PayType, object>> GetPays()
         {
-            if (_pays.Count > 0) return _pays;
-            return new[]
-            {
-                new KeyValuePair<PayType, object>(PayType.MicroPayment, new ServerQrcodePay(PayType.MicroPayment)),
-                new KeyValuePair<PayType, object>(PayType.AliPay, new ServerQrcodePay(PayType.AliPay))
-            };
+            return _pays.Count > 0 ? _pays : ServerPays;
         }
 
+        private static readonly KeyValuePair<PayType, object>[] ServerPays =
+        {
+            new KeyValuePair<PayType, object>(PayType.MicroPayment, new ServerQrcodePay(PayType.MicroPayment)),
+            new KeyValuePair<PayType, object>(PayType.AliPay, new ServerQrcodePay(PayType.AliPay))
+        };
+
+        // A page may ask for the service's own WeChat or Alipay pay by name (the retention pages do)
+        // even where other pays are registered.
         private object FindPay(PayType payType)
         {
-            var pay = GetPays().FirstOrDefault(x => x.Key == payType).Value;
+            var pay = _pays.Concat(ServerPays).FirstOrDefault(x => x.Key == payType).Value;
             return pay ?? throw new PaymentException($"pay type {payType} is not registered");
         }
 

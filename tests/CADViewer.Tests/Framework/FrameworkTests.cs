@@ -103,7 +103,7 @@ namespace CADViewer.Tests.Framework
         }
 
         [Fact]
-        public async Task RegisteredPayIsFoundByItsPayTypeAndOthersAreRefused()
+        public async Task RegisteredPayIsFoundByItsPayType_TheServicePaysByName_AndOthersAreRefused()
         {
             var pay = new TestQrcodePay();
             AppManager.Current.Payment.RegisterQrcodePay(PayType.Qh360Pay, pay);
@@ -115,7 +115,8 @@ namespace CADViewer.Tests.Framework
             Assert.True(payTypes[0].IsQrcodePay);
             Assert.Equal("01301", pay.Goods.Id);
             Assert.Equal(PayType.Qh360Pay, model.PayType);
-            await Assert.ThrowsAsync<PaymentException>(() => AppManager.Current.Payment.CreateQrcodeOrderAsync(new OrderInfo { GoodsId = "01301", PayType = PayType.AliPay }));
+            Assert.Equal(PayType.AliPay, (await AppManager.Current.Payment.CreateQrcodeOrderAsync(new OrderInfo { GoodsId = "01301", PayType = PayType.AliPay })).PayType);
+            await Assert.ThrowsAsync<PaymentException>(() => AppManager.Current.Payment.CreateQrcodeOrderAsync(new OrderInfo { GoodsId = "01301", PayType = PayType.MicrosoftStore }));
         }
 
         [Fact]
