@@ -31,36 +31,20 @@ namespace CADViewer.Tests.Cad
         }
 
         [Fact]
-        public void ChangedCircleRadius_ComparesUnequal()
+        public void ChangedRadiusOrColor_OrDeletedEntity_CompareUnequal()
         {
             var original = Drawing();
-            var copy = CADEntityHelp.CopyEntities(original);
+            var radius = CADEntityHelp.CopyEntities(original);
+            var color = CADEntityHelp.CopyEntities(original);
+            var deleted = CADEntityHelp.CopyEntities(original);
 
-            ((CADCircle)copy[0]).Radius = 6;
+            ((CADCircle)radius[0]).Radius = 6;
+            color[1].Color = Color.Green;
+            deleted.RemoveAt(1);
 
-            Assert.False(CADEntityHelp.AreEntityListsEqual(original.ToList(), copy.ToList()));
-        }
-
-        [Fact]
-        public void ChangedColor_ComparesUnequal()
-        {
-            var original = Drawing();
-            var copy = CADEntityHelp.CopyEntities(original);
-
-            copy[1].Color = Color.Green;
-
-            Assert.False(CADEntityHelp.AreEntitiesEqual(original[1], copy[1]));
-        }
-
-        [Fact]
-        public void DeletedEntity_ComparesUnequal()
-        {
-            var original = Drawing();
-            var copy = CADEntityHelp.CopyEntities(original);
-
-            copy.RemoveAt(1);
-
-            Assert.False(CADEntityHelp.AreEntityListsEqual(original.ToList(), copy.ToList()));
+            Assert.False(CADEntityHelp.AreEntityListsEqual(original.ToList(), radius.ToList()));
+            Assert.False(CADEntityHelp.AreEntitiesEqual(original[1], color[1]));
+            Assert.False(CADEntityHelp.AreEntityListsEqual(original.ToList(), deleted.ToList()));
         }
     }
 }
