@@ -30,23 +30,21 @@ namespace CADViewer
             // Startup fires only in the first instance. Later launches raise StartupNextInstance
             // in this process instead.
             _wrapper.Startup += (sender, e) => { RunStartupAsync(e); };
-            // Brings the running window forward (showing it if a task launch left it hidden), then
-            // handles the second launch's arguments here.
+            // Handles the second launch's arguments here.
             _wrapper.StartupNextInstance += (sender, e) =>
             {
-                TopMostTool.TopMostWindows();
-                if (e.CommandLine?.ToArray().Length > 0)
+                // These two keywords are treated as tasks, not as file paths: only the task's own
+                // window shows, on the UI thread, and the running viewer keeps running.
+                if (e.CommandLine?.FirstOrDefault() == "WindowStart_AssociationTip" ||
+                    e.CommandLine?.FirstOrDefault() == "WindowStart_CouponPopup")
                 {
-                    // These two keywords are treated as tasks, not as file paths.
-                    if (e.CommandLine?.FirstOrDefault() == "WindowStart_AssociationTip" ||
-                        e.CommandLine?.FirstOrDefault() == "WindowStart_CouponPopup")
-                    {
-                        ProcessTask(e.CommandLine?.FirstOrDefault());
-                    }
-                    else
-                    {
-                        OpenFile(e.CommandLine?.ToArray());
-                    }
+                    Application.Current.Dispatcher.Invoke(() => ProcessTask(e.CommandLine?.FirstOrDefault(), true));
+                }
+                else
+                {
+                    // Brings the running window forward (showing it if a task launch left it hidden).
+                    TopMostTool.TopMostWindows();
+                    OpenFile(e.CommandLine?.ToArray());
                 }
             };
 
@@ -55,6 +53,8 @@ namespace CADViewer
 
         private static void RunStartupAsync(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs e)
         {
+            // Uninstall is recognised only on first start, not from a later launch.
+            var isTaskExec = (e.CommandLine?.Count > 0 && (e.CommandLine?.FirstOrDefault() == "WindowStart_AssociationTip" || e.CommandLine?.FirstOrDefault() == "WindowStart_CouponPopup" || e.CommandLine?.FirstOrDefault()?.Equals("Uninstall") == true));
             var _app = new App();
             _app.InitializeComponent();
             _app.Exit += OnApplicationExit;
@@ -77,7 +77,7 @@ namespace CADViewer
                 appInfo.AppIconPath = "pack://application:,,,/CADViewer.Common;component/cad1.ico";
             });
             // The preload window is used only on the store platform, and never for task launches.
-            ViewModelLocator.Instance.AppStore.ShowPreloadWindow = e.CommandLine?.FirstOrDefault() != "WindowStart_AssociationTip" && e.CommandLine?.FirstOrDefault() != "WindowStart_CouponPopup" && Common.Model.AppStartConfig.Current.Platform == Torlavex.Models.App.PublishPlatform.CADViewerStore;
+            ViewModelLocator.Instance.AppStore.ShowPreloadWindow = !isTaskExec && Common.Model.AppStartConfig.Current.Platform == Torlavex.Models.App.PublishPlatform.CADViewerStore;
             // The calls nest, so the account manager is registered first, then payment, then data.
             Torlavex.AppBase.AppIocEx.RegisterDataManager<Torlavex.AppBase.Data.DataManager>(
                 Torlavex.AppBase.AppIocEx.RegisterPaymentManager<Torlavex.AppBase.Pay.PaymentManager>(
@@ -116,8 +116,6 @@ namespace CADViewer
                 // The CAD import licence is registered before any file is opened below.
                 Protection.Register("Example Licensee Company", "licensee@company.example", "YOUR_LICENSE_KEY_1" + "|" + "YOUR_LICENSE_KEY_2" + "|" + "YOUR_LICENSE_KEY_3" + "|", false);
 
-                // Uninstall is recognised only on first start, not from a later launch.
-                var isTaskExec = (e.CommandLine?.Count > 0 && (e.CommandLine?.FirstOrDefault() == "WindowStart_AssociationTip" || e.CommandLine?.FirstOrDefault() == "WindowStart_CouponPopup" || e.CommandLine?.FirstOrDefault()?.Equals("Uninstall") == true));
                 if (isTaskExec)
                 {
                     // The task's windows are made on the UI thread, as WPF requires.
@@ -141,9 +139,9 @@ namespace CADViewer
                 });
             });
 
-            // Without the preload window, the main window is shown directly; the two window tasks
-            // show only their own window.
-            if (ViewModelLocator.Instance.AppStore.ShowPreloadWindow == false && e.CommandLine?.FirstOrDefault() != "WindowStart_AssociationTip" && e.CommandLine?.FirstOrDefault() != "WindowStart_CouponPopup")
+            // Without the preload window, the main window is shown directly; task launches show only
+            // their own window, or none.
+            if (ViewModelLocator.Instance.AppStore.ShowPreloadWindow == false && !isTaskExec)
                 _app.MainWindow.Show();
             // Blocks until the application exits.
             _app.Run();
@@ -175,26 +173,27 @@ namespace CADViewer
         }
 
         /// <summary>
-        /// Any unrecognised action, including null, ends the process.
+        /// Any unrecognised action, including null, ends the process. A task forwarded to a running
+        /// viewer never ends it.
         /// </summary>
-        public static void ProcessTask(string? exeAction)
+        public static void ProcessTask(string? exeAction, bool forwarded = false)
         {
             switch (exeAction)
             {
                 case "WindowStart_AssociationTip":
                     // The prompt appears only if an association changed. Otherwise this launch
-                    // exits at once, unless it reached a viewer whose main window is shown.
+                    // exits at once, unless it was forwarded or its main window is shown.
                     if (CadFileAssociation.IsCadAssociatedChange() || CadFileAssociation.IsImageAssociatedChange())
-                        new WindowStartAssociationPrompt().Show();
-                    else if (!WindowStartAssociationPrompt.IsMainWindowShown())
+                        new WindowStartAssociationPrompt { IsForwarded = forwarded }.Show();
+                    else if (!forwarded && !WindowStartAssociationPrompt.IsMainWindowShown())
                         Environment.Exit(0);
                     break;
                 case "WindowStart_CouponPopup":
-                    // The coupon window is shown only to non-VIP users; otherwise a launch with no
-                    // main window shown exits.
+                    // The coupon window is shown only to non-VIP users; otherwise a launch that was
+                    // not forwarded and has no main window shown exits.
                     if (Torlavex.AppBase.AppManager.Current.Account.User.IsVip == false)
-                        new WindowStartCouponPopupWindow().Show();
-                    else if (!WindowStartCouponPopupWindow.IsMainWindowShown())
+                        new WindowStartCouponPopupWindow { IsForwarded = forwarded }.Show();
+                    else if (!forwarded && !WindowStartCouponPopupWindow.IsMainWindowShown())
                         Environment.Exit(0);
                     break;
                 case "Uninstall":

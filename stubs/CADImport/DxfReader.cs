@@ -1,5 +1,5 @@
 // Part of the CADImport stand-in: reads an ASCII DXF's layer table and ENTITIES section into entities
-// (type, handle, layer, colour index, line weight, points; circles and arcs as point rings).
+// (type, handle, layer, colour index, line weight, points; circles and arcs as point rings), each with its DXF lines.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -39,6 +39,7 @@ namespace CADImport
             string section = null, record = null;
             CADEntity entity = null;
             double radius = 0, startAngle = 0, endAngle = 360, pendingX = 0;
+            int start = 0;
             for (int i = 0; i + 1 < lines.Length; i += 2)
             {
                 if (!int.TryParse(lines[i].Trim(), out var code))
@@ -48,8 +49,9 @@ namespace CADImport
                 var value = lines[i + 1].Trim();
                 if (code == 0)
                 {
-                    Finish(entity, radius, startAngle, endAngle);
+                    Finish(entity, lines, start, i, radius, startAngle, endAngle);
                     entity = null;
+                    start = i;
                     radius = 0;
                     startAngle = 0;
                     endAngle = 360;
@@ -111,15 +113,16 @@ namespace CADImport
                     }
                 }
             }
-            Finish(entity, radius, startAngle, endAngle);
+            Finish(entity, lines, start, lines.Length, radius, startAngle, endAngle);
         }
 
-        private void Finish(CADEntity entity, double radius, double startAngle, double endAngle)
+        private void Finish(CADEntity entity, string[] lines, int start, int end, double radius, double startAngle, double endAngle)
         {
             if (entity == null)
             {
                 return;
             }
+            entity.Record = lines.Skip(start).Take(end - start).ToArray();
             if (entity.Outline.Count > 0)
             {
                 entity.Point = entity.Outline[0];

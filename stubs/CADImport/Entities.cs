@@ -32,6 +32,9 @@ namespace CADImport
         /// <summary>The points drawn as a polyline for this entity.</summary>
         internal List<DPoint> Outline { get; set; } = new List<DPoint>();
 
+        /// <summary>The entity's group code and value lines as read from an ASCII DXF.</summary>
+        internal string[] Record { get; set; }
+
         /// <summary>
         /// Copies every field of the type levels this entity shares with the source (a shallow copy).
         /// </summary>

@@ -121,9 +121,9 @@ namespace CADViewer.Model {
                 using (FileStream stream = new FileStream(RecentFilePath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite)) {
                     using (ResourceWriter rw = new ResourceWriter(stream)) {
                         foreach (var item in this) {
-                            // The timestamp text is the resource key. Two items with the same text
-                            // make AddResource throw, and the catch discards the write.
-                            rw.AddResource(item.OperationDateTime.ToString(), item.PathName);
+                            // The timestamp in the round-trip format is the resource key, so entries made
+                            // within one second keep keys of their own.
+                            rw.AddResource(item.OperationDateTime.ToString("o"), item.PathName);
                         }
                     }
                 }

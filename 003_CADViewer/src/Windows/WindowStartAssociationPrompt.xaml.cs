@@ -60,6 +60,12 @@ public partial class WindowStartAssociationPrompt
         CloseView();
     }
     
+    /// <summary>
+    /// Set when a launch forwarded to a running viewer shows this prompt: closing it then never ends
+    /// the process.
+    /// </summary>
+    public bool IsForwarded { get; set; }
+
     public static bool IsMainWindowShown()
     {
         if (Application.Current?.MainWindow == null)
@@ -69,12 +75,12 @@ public partial class WindowStartAssociationPrompt
                && Application.Current.MainWindow.IsLoaded;
     }
     /// <summary>
-    /// When the main window is not shown, closing this prompt ends the whole process with exit code
-    /// 0; otherwise only the prompt closes.
+    /// When the main window is not shown and the prompt was not forwarded, closing this prompt ends
+    /// the whole process with exit code 0; otherwise only the prompt closes.
     /// </summary>
     private void CloseView()
     {
-        if(IsMainWindowShown())
+        if(IsForwarded || IsMainWindowShown())
             Close();
         else
             Environment.Exit(0);

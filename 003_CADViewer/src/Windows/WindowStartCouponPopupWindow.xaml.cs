@@ -80,16 +80,22 @@ public partial class WindowStartCouponPopupWindow
             EasingFunction = new PowerEase { EasingMode = EasingMode.EaseInOut },
             FillBehavior = FillBehavior.HoldEnd
         };
-        // After the slide-out, the process exits unless the main window is shown.
+        // After the slide-out, the process exits unless the popup was forwarded or the main window is shown.
         animation.Completed += (a, b) =>
         {
-            if (IsMainWindowShown())
+            if (IsForwarded || IsMainWindowShown())
                 Close();
             else
                 Environment.Exit(0);
         };
         BeginAnimation(LeftProperty, animation, HandoffBehavior.Compose);
     }
+    /// <summary>
+    /// Set when a launch forwarded to a running viewer shows this popup: closing it then never ends
+    /// the process.
+    /// </summary>
+    public bool IsForwarded { get; set; }
+
     public static bool IsMainWindowShown()
     {
         if (Application.Current?.MainWindow == null)

@@ -1,5 +1,6 @@
 // Stand-in for CADImport.Export.DirectCADtoDXF.CADtoDXF: writes a DXF of the requested version.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -19,8 +20,9 @@ namespace CADImport.Export.DirectCADtoDXF
         private string AcadVer => Version == DWGVersion.R2004 ? "AC1018" : "AC1015";
 
         /// <summary>
-        /// A drawing read from an ASCII DXF is written as read, with its $ACADVER set to the version;
-        /// any other drawing is written as LINE entities along its outlines.
+        /// A drawing read from an ASCII DXF is written as read, with its $ACADVER set to the version and its
+        /// ENTITIES section holding the drawing's current entities; any other drawing is written as LINE
+        /// entities along its outlines.
         /// </summary>
         public override void SaveToStream(Stream stream)
         {
@@ -28,19 +30,26 @@ namespace CADImport.Export.DirectCADtoDXF
             if (Image.SourceFormat == FileFormat.DXF && Image.SourceBytes != null && DxfReader.IsAscii(Image.SourceBytes))
             {
                 var lines = Encoding.Default.GetString(Image.SourceBytes).Replace("\r\n", "\n").Split('\n');
+                var output = new List<string>();
                 for (int i = 0; i < lines.Length; i++)
                 {
-                    dxf.Append(lines[i]);
-                    if (i < lines.Length - 1)
-                    {
-                        dxf.Append("\r\n");
-                    }
+                    output.Add(lines[i]);
                     if (lines[i].Trim() == "$ACADVER" && i + 2 < lines.Length)
                     {
-                        dxf.Append(lines[++i]).Append("\r\n").Append(AcadVer).Append("\r\n");
+                        output.Add(lines[++i]);
+                        output.Add(AcadVer);
                         i++;
                     }
+                    else if (lines[i].Trim() == "ENTITIES" && i > 1 && lines[i - 2].Trim() == "SECTION")
+                    {
+                        output.AddRange(Image.Entities.SelectMany(e => e.Record));
+                        while (i + 2 < lines.Length && lines[i + 2].Trim() != "ENDSEC")
+                        {
+                            i += 2;
+                        }
+                    }
                 }
+                dxf.Append(string.Join("\r\n", output));
             }
             else
             {

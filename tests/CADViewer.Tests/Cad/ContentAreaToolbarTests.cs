@@ -42,7 +42,9 @@ namespace CADViewer.Tests.Cad
         {
             var path = Path.Combine(_dir, "plan.dxf");
             File.WriteAllText(path, string.Join("\r\n", "0", "SECTION", "2", "HEADER", "9", "$ACADVER", "1", acadVer, "0", "ENDSEC",
-                "0", "SECTION", "2", "ENTITIES", "0", "LINE", "8", "0", "10", "0", "20", "0", "11", "10", "21", "10", "0", "ENDSEC", "0", "EOF"));
+                "0", "SECTION", "2", "ENTITIES", "0", "LINE", "8", "0", "10", "0", "20", "0", "11", "10", "21", "10",
+                "0", "CIRCLE", "8", "Walls", "10", "5", "20", "5", "40", "2", "0", "ARC", "8", "Doors", "10", "0", "20", "0", "40", "3", "50", "0", "51", "90",
+                "0", "ENDSEC", "0", "EOF"));
             CADContentAreaVM.Current.ExecuteOpenFileAsync(path, "Test").Wait();
             return Assert.IsType<CADImageItem>(CADContentAreaVM.Current.SelectedItem);
         }
@@ -58,15 +60,22 @@ namespace CADViewer.Tests.Cad
         }
 
         [Fact]
-        public void SaveButton_WritesTheDxfBackAsAutoCad2000()
+        public void SaveButton_WritesTheEditedDxfBackAsAutoCad2000()
         {
             var tab = OpenDxf("AC1018");
+            tab.CADEditor.Image.Entities.RemoveAt(1);
 
             CADContentAreaVM.Current.SaveCommand.Execute(null);
 
             var lines = File.ReadAllLines(tab.FilePath);
             Assert.Equal("AC1015", lines[Array.IndexOf(lines, "$ACADVER") + 2]);
-            Assert.Contains("LINE", lines);
+            CADContentAreaVM.Current.CADItems.Remove(tab);
+            CADContentAreaVM.Current.ExecuteOpenFileAsync(tab.FilePath, "Test").Wait();
+            var reopened = Assert.IsType<CADImageItem>(CADContentAreaVM.Current.SelectedItem);
+            Assert.NotSame(tab, reopened);
+            Assert.Equal(new[] { "LINE", "ARC" }, reopened.CADEditor.Image.Entities.Select(e => e.EntType));
+            Assert.DoesNotContain("Walls", lines);
+            Assert.Contains("Doors", lines);
         }
     }
 }

@@ -24,10 +24,10 @@ namespace CADViewer.Tests.Cad
             Directory.Delete(_dataDirectory, true);
         }
 
-        private static FileItem Item(int i) => new FileItem(new DateTime(2024, 1, 1, 8, 0, 0).AddMinutes(i), Path.Combine("drawings", $"{i}.dwg"));
+        private static FileItem Item(int i) => new FileItem(new DateTime(2024, 1, 1, 8, 0, 0).AddMilliseconds(i * 100), Path.Combine("drawings", $"{i}.dwg"));
 
         [Fact]
-        public void SavedList_LoadsWithItsMaximum_OldestDropped()
+        public void SavedList_MadeWithinOneSecond_LoadsWithItsMaximum_OldestDropped()
         {
             var recentFiles = new RecentFiles(10);
             for (int i = 0; i < 12; i++)
@@ -40,7 +40,7 @@ namespace CADViewer.Tests.Cad
             loaded.Load();
 
             Assert.Equal(Enumerable.Range(2, 10).Select(i => Path.Combine("drawings", $"{i}.dwg")), loaded.Select(f => f.PathName));
-            Assert.Equal(new DateTime(2024, 1, 1, 8, 11, 0), loaded.Last().OperationDateTime);
+            Assert.Equal(new DateTime(2024, 1, 1, 8, 0, 1, 100), loaded.Last().OperationDateTime);
         }
 
         [Fact]
