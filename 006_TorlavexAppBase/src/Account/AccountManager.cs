@@ -35,7 +35,11 @@ namespace Torlavex.AppBase.Account
         /// </summary>
         internal static string DeviceId => AppManager.Current.DataManager.LocalStore.GetOrCreate(DeviceIdKey, () => Guid.NewGuid().ToString("N"));
 
-        public bool IsLogin => !string.IsNullOrEmpty(_user.LoginId);
+        /// <summary>
+        /// The service's users (360, WeChat, device) carry a LoginId; a Microsoft sign-in gives a
+        /// user with only a token.
+        /// </summary>
+        public bool IsLogin => !string.IsNullOrEmpty(_user.LoginId) || !string.IsNullOrEmpty(_user.JsonToken);
 
         public bool CanLogin => _accounts.ContainsKey(_currentAccount);
 
