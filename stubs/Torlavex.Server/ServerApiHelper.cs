@@ -102,6 +102,30 @@ namespace Torlavex.Server
             return Task.FromResult(Use(config, d => token != null && d.Users.TryGetValue(token, out var user) ? user : null, false));
         }
 
+        /// <summary>
+        /// Stands in for the service's VIP transfer: moves the device user's VIP to the account
+        /// user and clears it on the device user. False when either user is unknown, they are the
+        /// same user, or the device user is not VIP.
+        /// </summary>
+        public static Task<bool> TransferVipAsync(string deviceToken, string token, ServerAppConfig config)
+        {
+            return Task.FromResult(Use(config, d =>
+            {
+                if (deviceToken == null || token == null || deviceToken == token
+                    || !d.Users.TryGetValue(deviceToken, out var device) || !d.Users.TryGetValue(token, out var account) || !device.IsVip)
+                {
+                    return false;
+                }
+                // An account that is already a full VIP does not become a trial VIP.
+                account.IsTrialVip = device.IsTrialVip && (!account.IsVip || account.IsTrialVip);
+                account.IsVip = true;
+                account.IsPermanentVip |= device.IsPermanentVip;
+                account.IsSubscribe |= device.IsSubscribe;
+                device.IsVip = device.IsTrialVip = device.IsPermanentVip = device.IsSubscribe = false;
+                return true;
+            }));
+        }
+
         public static Task<SignInfo> GetSignInfoAsync(string token, ServerAppConfig config)
         {
             return Task.FromResult(Use(config, d => new SignInfo { IsSign = token != null && d.Users.TryGetValue(token, out var user) && user.IsSubscribe }, false));

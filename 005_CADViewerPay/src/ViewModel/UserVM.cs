@@ -19,6 +19,7 @@ using CADViewer.Pay.View;
 using CADViewer.Pay.Windows;
 using CADViewer.Pay.Service;
 using CADViewer.Common.ABTest;
+using Torlavex.Server;
 
 namespace CADViewer.Pay.ViewModel
 {
@@ -130,6 +131,20 @@ namespace CADViewer.Pay.ViewModel
 
             // Unlike Login, this signs in even when already logged in, after closing the pop-up.
             PopOpen = false;
+            await SignInWithPlatformAccountAsync();
+
+            if (AppManager.Current.Account.IsLogin)
+            {
+                //因为解绑账号是读取当前用户信息发起的，所以要达到同步解绑操作必须在登录成功才发送事件
+                ProcessCommunicationManage.NotifyUserLoginEvent();
+            }            
+        }
+
+        /// <summary>
+        /// Signs in with the platform's provider. A cancelled sign-in leaves the current user.
+        /// </summary>
+        private async Task SignInWithPlatformAccountAsync()
+        {
             switch (AppStartConfig.Current.Platform)
             {
                 case PublishPlatform.Qh360:
@@ -144,16 +159,26 @@ namespace CADViewer.Pay.ViewModel
                     await AppManager.Current.Account.LoginAsync();
                     break;
             }
-
-            if (AppManager.Current.Account.IsLogin)
-            {
-                //因为解绑账号是读取当前用户信息发起的，所以要达到同步解绑操作必须在登录成功才发送事件
-                ProcessCommunicationManage.NotifyUserLoginEvent();
-            }            
         }
 
+        /// <summary>
+        /// Signs in with an account and asks the service to move the device user's VIP to it. A
+        /// cancelled sign-in moves nothing and shows no tip.
+        /// </summary>
         public async void TransferVipToAccount()
         {
+            var deviceUser = AppManager.Current.Account.User;
+            await SignInWithPlatformAccountAsync();
+            if (AppManager.Current.Account.User == deviceUser) return;
+
+            var moved = await ServerApiHelper.TransferVipAsync(deviceUser.JsonToken, AppManager.Current.Account.User.JsonToken, AppManager.Current.ServerAppConfig);
+            if (moved)
+            {
+                // Fetched again by the kept token, so the account's user shows the VIP.
+                await AppManager.Current.Account.TryAutoLoginWithCacheOrTorlavexDeviceAsync();
+            }
+            ProcessCommunicationManage.NotifyUserLoginEvent();
+            TransferVip(moved ? TransferState.Success : TransferState.Failed);
         }
 
         private void TransferVip(TransferState state)
