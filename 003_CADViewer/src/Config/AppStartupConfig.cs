@@ -55,32 +55,32 @@ namespace CADViewer.Config
                     sem.Add("kid", obj.keywordId);
                 }
 
-                if (!string.IsNullOrEmpty(obj.downExeName))
+                if (!string.IsNullOrEmpty(obj?.downExeName))
                 {
                     sem.Add("downExexName", obj.downExeName);
                 }
 
-                if (!string.IsNullOrEmpty(obj.creativeid))
+                if (!string.IsNullOrEmpty(obj?.creativeid))
                 {
                     sem.Add("creativeid", obj.creativeid);
                 }
 
-                if (!string.IsNullOrEmpty(obj.groupid))
+                if (!string.IsNullOrEmpty(obj?.groupid))
                 {
                     sem.Add("groupid", obj.groupid);
                 }
 
-                if (!string.IsNullOrEmpty(obj.planid))
+                if (!string.IsNullOrEmpty(obj?.planid))
                 {
                     sem.Add("planid", obj.planid);
                 }
 
-                if (!string.IsNullOrEmpty(obj.qhclickid))
+                if (!string.IsNullOrEmpty(obj?.qhclickid))
                 {
                     sem.Add("qhclickid", obj.qhclickid);
                 }
 
-                if (!string.IsNullOrEmpty(obj.pageVersion))
+                if (!string.IsNullOrEmpty(obj?.pageVersion))
                 {
                     sem.Add("pageVersion", obj.pageVersion);
                 }

@@ -62,7 +62,7 @@ namespace CADViewer.Helper
                     return firstArc.StartPoint == secondArc.StartPoint &&
                                      firstArc.EndPoint == secondArc.EndPoint &&
                                      firstArc.Point == secondArc.Point &&
-                                     firstArc.PolyPoints == secondArc.PolyPoints;
+                                     firstArc.PolyPoints.SequenceEqual(secondArc.PolyPoints);
                 }
             }
             else if (firstEntity is CADProxy firstProxy)
@@ -89,7 +89,7 @@ namespace CADViewer.Helper
                 if (secondEntity is CADEllipse secondEllipse)
                 {
                     return firstEllipse.Point == secondEllipse.Point &&
-                                     firstEllipse.PolyPoints == secondEllipse.PolyPoints;
+                                     firstEllipse.PolyPoints.SequenceEqual(secondEllipse.PolyPoints);
                 }
             }
             else if (firstEntity is CADLeader firstCADLeader)
@@ -97,7 +97,7 @@ namespace CADViewer.Helper
                 if (secondEntity is CADLeader secondCADLeader)
                 {
                     return firstCADLeader.Point == secondCADLeader.Point &&
-                                     firstCADLeader.PolyPoints == secondCADLeader.PolyPoints;
+                                     firstCADLeader.PolyPoints.SequenceEqual(secondCADLeader.PolyPoints);
                 }
             }
             else if (firstEntity is CADPolyLine firstPolyLine)
@@ -125,7 +125,7 @@ namespace CADViewer.Helper
                     return firstCADWipeout.UVector == secondCADWipeout.UVector &&
                                      firstCADWipeout.VVector == secondCADWipeout.VVector &&
                                      firstCADWipeout.Size == secondCADWipeout.Size &&
-                                     firstCADWipeout.ClipPoints == secondCADWipeout.ClipPoints;
+                                     firstCADWipeout.ClipPoints.SequenceEqual(secondCADWipeout.ClipPoints);
                 }
             }
 

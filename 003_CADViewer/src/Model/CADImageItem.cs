@@ -242,9 +242,9 @@ namespace CADViewer.Model
                 case FileFormat.CGM:
                     fileExport = new CADToCGM(cADEditor?.Image);
                     break;
-                // With no matching case fileExport stays null, and no file is written.
+                // A format with no exporter, such as XAML, writes no file, so SaveToFile reports false.
                 default:
-                    break;
+                    throw new NotSupportedException("不支持的导出格式: " + format);
             }
             fileExport?.SaveToFile(filename);
         }
@@ -352,7 +352,7 @@ namespace CADViewer.Model
                 CADEditor.ImageScale = saveLastImageScale;
                 CADEditor.Image.BackgroundColor = saveLastBackgroundColor;
                 CADEditor.EditorCADPictureBox.BackColor = saveLastPictureBoxBackColor;
-                CADEditor.Image.Painter.Settings.DrawMode = CADDrawMode.FullDraw; // 在全画模式下实体操作变慢，此处将绘制模式重置
+                CADEditor.Image.Painter.Settings.DrawMode = CADDrawMode.Native; // 在全画模式下实体操作变慢，此处将绘制模式重置
             }
         }
 

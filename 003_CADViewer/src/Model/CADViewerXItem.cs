@@ -84,8 +84,8 @@ namespace CADViewer.Model
             }
             catch (Exception)
             {
-                // An exception returns null, the same value as a cancelled dialog.
-                return null;
+                // A failed save returns false; only a cancelled dialog returns null.
+                return false;
             }
         }
 

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 
@@ -7,8 +10,8 @@ namespace CADViewer.Utils
 {
     public class FileSerializer
     {
-        // 序列化并保存到二进制文件的方法
-        public static void WriteToDatFile(string filePath, object obj)
+        // 序列化并保存到二进制文件的方法，写入失败时返回 false
+        public static bool WriteToDatFile(string filePath, object obj)
         {
             try
             {
@@ -19,9 +22,11 @@ namespace CADViewer.Utils
                 {
                     formatter.Serialize(stream, obj);
                 }
+                return true;
             }
             catch (Exception)
             {
+                return false;
             }
         }
         /// <summary>
@@ -35,7 +40,8 @@ namespace CADViewer.Utils
             try
             {
                 // 创建二进制格式化器
-                BinaryFormatter formatter = new BinaryFormatter();
+                // 只构造 T 所在程序集的类型，以及 mscorlib 中的值类型、字符串和泛型集合
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new DatFileBinder(typeof(T).Assembly) };
                 // 打开文件流并读取序列化后的数据
                 using (FileStream stream = new FileStream(filePath, FileMode.Open))
                 {
@@ -46,6 +52,39 @@ namespace CADViewer.Utils
             catch (Exception)
             {
                 return default(T);
+            }
+        }
+
+        /// <summary>
+        /// Refuses every type that a file names outside the allowed set, so a replaced file cannot
+        /// make the reader build other types.
+        /// </summary>
+        private sealed class DatFileBinder : SerializationBinder
+        {
+            private readonly Assembly _assembly;
+
+            public DatFileBinder(Assembly assembly)
+            {
+                _assembly = assembly;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new SerializationException("不允许读取的类型: " + typeName);
+                }
+                return type;
+            }
+
+            private bool IsAllowed(Type type)
+            {
+                if (type.IsArray) return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed)) return false;
+                if (type.Assembly == _assembly) return true;
+                return type.Assembly == typeof(object).Assembly &&
+                    (type.IsValueType || type == typeof(string) || type.Namespace == "System.Collections.Generic");
             }
         }
     }

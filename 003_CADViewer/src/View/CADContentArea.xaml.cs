@@ -33,8 +33,14 @@ namespace CADViewer.View
         {
             try
             {
-                //主窗体关闭后，删除shx目录及文件
-                Directory.Delete(AppStartConfig.Current.UserDataSHXDirectory, true);
+                //主窗体关闭后，删除shx目录及文件；目录不存在或被占用时照样保存各选项卡
+                try
+                {
+                    Directory.Delete(AppStartConfig.Current.UserDataSHXDirectory, true);
+                }
+                catch (Exception)
+                {
+                }
                 // With no open tabs there is nothing to save.
                 if (tabItems.Items.Count > 0)
                 {

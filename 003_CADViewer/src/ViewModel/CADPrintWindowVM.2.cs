@@ -168,12 +168,17 @@ namespace CADViewer.ViewModel
         private List<string> GetPrintList()
         {
             List<string> list = new List<string>();
-            var server = new LocalPrintServer();
-            var printQueue = server.GetPrintQueues(new[] {
-             EnumeratedPrintQueueTypes.Local});
-            foreach (var item in printQueue)
+            using (var server = new LocalPrintServer())
+            using (var printQueue = server.GetPrintQueues(new[] {
+             EnumeratedPrintQueueTypes.Local}))
             {
-                list.Add(item.Name);
+                foreach (var item in printQueue)
+                {
+                    using (item)
+                    {
+                        list.Add(item.Name);
+                    }
+                }
             }
             return list;
         }
@@ -400,9 +405,10 @@ namespace CADViewer.ViewModel
                 RectangleF result;
                 var baseSize = cADEditor.ImageBaseSize;
                 var size = baseSize.Width / baseSize.Height;
-                // Drawings wider than tall fill the box width, others its height. Example: a base
-                // of 400x200 in a 500x700 box gives a 500x250 rectangle and an ImageScale of 1.25.
-                if (size > 1)
+                // Drawings wider than the box, in proportion, fill the box width, others its height.
+                // Example: a base of 400x200 in a 500x700 box gives a 500x250 rectangle and an
+                // ImageScale of 1.25.
+                if (size > (float)cADPictureBox.ClientRectangle.Width / cADPictureBox.ClientRectangle.Height)
                 {
                     result = new RectangleF(0, 0, cADPictureBox.ClientRectangle.Width, cADPictureBox.ClientRectangle.Width / size);
                 }

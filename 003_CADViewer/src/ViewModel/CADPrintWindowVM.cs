@@ -198,9 +198,10 @@ namespace CADViewer.ViewModel
                 RectangleF printBounds;
                 float imageAspect = this.cADEditor.ImageBaseSize.Width / this.cADEditor.ImageBaseSize.Height;
 
-                // A wide drawing is fitted to the box width and a tall one to its height. A 2000
-                // by 1000 drawing in a box 400 wide gives bounds of 400 by 200 and a scale of 0.2.
-                if (imageAspect > 1)
+                // A drawing wider than the box, in proportion, is fitted to the box width, any other
+                // to its height. A 2000 by 1000 drawing in a box 400 by 300 gives bounds of 400 by
+                // 200 and a scale of 0.2.
+                if (imageAspect > (float)this.cADPictureBox.ClientRectangle.Width / this.cADPictureBox.ClientRectangle.Height)
                 {
                     printBounds = new RectangleF(0, 0, this.cADPictureBox.ClientRectangle.Width, this.cADPictureBox.ClientRectangle.Width / imageAspect);
                 }
@@ -314,11 +315,15 @@ namespace CADViewer.ViewModel
         private List<string> GetPrintList()
         {
             var plist = new List<string>();
-            var local = new LocalPrintServer();
-            // Only local queues are listed.
-            var list = local.GetPrintQueues(new[] { EnumeratedPrintQueueTypes.Local });
-            foreach (var q in list)
-                plist.Add(q.Name);
+            // Only local queues are listed. The server, the collection and each queue hold spooler
+            // handles, so all are disposed.
+            using (var local = new LocalPrintServer())
+            using (var list = local.GetPrintQueues(new[] { EnumeratedPrintQueueTypes.Local }))
+            {
+                foreach (var q in list)
+                    using (q)
+                        plist.Add(q.Name);
+            }
             return plist;
         }
 

@@ -31,6 +31,15 @@ namespace CADViewer.Tests.Cad
         }
 
         [Fact]
+        public void LeadersAndWipeoutsWithTheSamePoints_CompareEqual()
+        {
+            List<DPoint> Points() => new List<DPoint> { new DPoint(0, 0, 0), new DPoint(4, 2, 0) };
+
+            Assert.True(CADEntityHelp.AreEntitiesEqual(new CADLeader { PolyPoints = Points() }, new CADLeader { PolyPoints = Points() }));
+            Assert.True(CADEntityHelp.AreEntitiesEqual(new CADWipeout { ClipPoints = Points() }, new CADWipeout { ClipPoints = Points() }));
+        }
+
+        [Fact]
         public void ChangedRadiusOrColor_OrDeletedEntity_CompareUnequal()
         {
             var original = Drawing();
