@@ -763,16 +763,15 @@ namespace CADViewer.Common.Analysis
         }
 
         /// <summary>
-        /// This uses the event name "AddFiles" and the same keys as Report_AddFiles, so the two
-        /// calls cannot be told apart in the data. Any change to the key set needs to be made in
-        /// both.
+        /// This uses the same keys as Report_AddFiles under its own event name, so drags and adds
+        /// are counted apart. Any change to the key set needs to be made in both.
         /// </summary>
         public static void Report_DragFiles(string convertType, string ActionType)
         {
             var ins = Torlavex.AppBase.AppManager.Current.Analysis;
             ins.SendEvent(new CustomEventData()
             {
-                EventName = "AddFiles",
+                EventName = "DragFiles",
                 Params = new CustomEventParams
                 {
                     ["ConvertType"] = convertType,
@@ -813,7 +812,7 @@ namespace CADViewer.Common.Analysis
         }
 
         /// <summary>
-        /// This uses the same event name and keys as Report_DragFiles.
+        /// This uses the same keys as Report_DragFiles.
         /// </summary>
         public static void Report_AddFiles(string convertType, string ActionType)
         {

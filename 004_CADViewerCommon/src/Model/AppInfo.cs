@@ -294,7 +294,7 @@ namespace CADViewer.Common.Model
                 try
                 {
                     if (File.Exists(ExePath))
-                        return new DirectoryInfo(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)).LastWriteTime;
+                        return File.GetLastWriteTime(ExePath);
                 }
                 catch { }
                 return AppInstallDateTime;

@@ -25,7 +25,7 @@ namespace CADViewer.Common.Model
         /// <returns></returns>
         public string GetTimeStamp()
         {
-            return Convert.ToInt64((System.DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+            return Convert.ToInt64((System.DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace CADViewer.Common.Utils
         [DllImport("user32.dll")]
         private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
 
-        [DllImport("user32.dll")]
+        [DllImport("user32.dll", SetLastError = true)]
         private static extern bool AttachThreadInput(uint idAttach, uint idAttachTo, bool fAttach);
 
         [DllImport("kernel32.dll")]
@@ -137,7 +137,7 @@ namespace CADViewer.Common.Utils
             // Only an attach failure reporting error 87 counts as full screen. A successful attach
             // is undone immediately and yields false.
             bool attachResult = AttachThreadInput(shellTid, windowTid, true);
-            uint lastError = attachResult ? 0 : GetLastError();
+            uint lastError = attachResult ? 0 : (uint)Marshal.GetLastWin32Error();
 
             if (attachResult)
                 AttachThreadInput(shellTid, windowTid, false);
