@@ -40,7 +40,8 @@ namespace Torlavex.Qh360Sdk
             {
                 return true;
             }
-            var resCode = Torlavex.Qh360Sdk.Native.Qh360SdkWrapper.SDK360_Init(envInfo.ToEnvInfo());
+            var nativeEnvInfo = envInfo.ToEnvInfo();
+            var resCode = Torlavex.Qh360Sdk.Native.Qh360SdkWrapper.SDK360_Init(ref nativeEnvInfo);
             LastResultCode = resCode;
             s_IsInit = (resCode == 0);
             return s_IsInit;

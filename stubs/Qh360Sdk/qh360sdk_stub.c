@@ -299,7 +299,7 @@ SDK360_CALL void *SDK360_GenTaskOrder(const wchar16 *lpcwTaskId, const wchar16 *
     return h ? h : make_handle(ERR_NOT_FOUND, "task not found", "null");
 }
 
-SDK360_CALL void *SDK360_GetTaskOrderStatus(int64_t i64TaskOrderId, const char *lpcwExt, int iSecondTimeOut)
+SDK360_CALL void *SDK360_GetTaskOrderStatus(int64_t i64TaskOrderId, const wchar16 *lpcwExt, int iSecondTimeOut)
 {
     (void)i64TaskOrderId; (void)lpcwExt;
     sdk_handle *h = check_task_call(iSecondTimeOut);

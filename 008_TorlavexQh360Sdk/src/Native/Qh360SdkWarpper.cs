@@ -152,7 +152,7 @@ namespace Torlavex.Qh360Sdk.Native
     {
         #region Torlavex.Qh360Sdk.Native
         //Qh360SDK_API int  SDK360_Init(IN OUT SDK360_LIB_INFO *pEnvInfo);
-        public static Int32 SDK360_Init(EnvInfo pEnvInfo)
+        public static Int32 SDK360_Init(ref EnvInfo pEnvInfo)
         {
 
             return Environment.Is64BitProcess ? Qh360Sdkx64.SDK360_Init(ref pEnvInfo) : Qh360Sdkx86.SDK360_Init(ref pEnvInfo);
@@ -230,12 +230,12 @@ namespace Torlavex.Qh360Sdk.Native
             return Environment.Is64BitProcess ? Qh360Sdkx64.SDK360_GetTaskList(iSecondTimeOut) : Qh360Sdkx86.SDK360_GetTaskList(iSecondTimeOut);
         }
         //Qh360SDK_API void* SDK360_GenTaskOrder(IN char* isOpenBrowser,
-        //	IN char* lpcwTaskId,
-        //	IN char* lpcwFactoryOrderId,
-        //	IN char* lpcwUserId,
-        //	IN char* lpcwProductId,
-        //	IN char* lpcwProductDescription, 
-        //	IN char* lpcwExt,
+        //	IN wchar_t* lpcwTaskId,
+        //	IN wchar_t* lpcwFactoryOrderId,
+        //	IN wchar_t* lpcwUserId,
+        //	IN wchar_t* lpcwProductId,
+        //	IN wchar_t* lpcwProductDescription, 
+        //	IN wchar_t* lpcwExt,
         //	IN int   iSecondTimeOut);
         /// <summary>
         /// 生成任务订单
@@ -263,7 +263,7 @@ namespace Torlavex.Qh360Sdk.Native
                                                  lpcwProductId, lpcwProductDescription, lpcwExt, iSecondTimeOut);
         }
         //Qh360SDK_API void* SDK360_GetTaskOrderStatus(IN qint64 i64TaskOrderId,
-        //	IN char* lpcwExt,
+        //	IN wchar_t* lpcwExt,
         //	IN int iSecondTimeOut);
         /// <summary>
         /// 查询生成的任务订单状态，任务订单状态为是否生单，

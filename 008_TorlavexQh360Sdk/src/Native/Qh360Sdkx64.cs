@@ -40,7 +40,7 @@ namespace Torlavex.Qh360Sdk.Native
         [DllImport(SDKFileName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         public static extern IntPtr SDK360_GenTaskOrder(string lpcwTaskId, string lpcwFactoryOrderId, string lpcwUserId, string lpcwProductId, string lpcwProductDescription, string lpcwExt, int iSecondTimeOut);
 
-        [DllImport(SDKFileName, CallingConvention = CallingConvention.StdCall)]
+        [DllImport(SDKFileName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         public static extern IntPtr SDK360_GetTaskOrderStatus(Int64 i64TaskOrderId, string lpcwExt, int iSecondTimeOut);
 
         [DllImport(SDKFileName, CallingConvention = CallingConvention.StdCall)]

@@ -37,10 +37,10 @@ namespace Torlavex.Qh360Sdk.Native
         [DllImport(SDKFileName, CallingConvention = CallingConvention.StdCall)]
         public static extern IntPtr SDK360_GetTaskList(int iSecondTimeOut);
 
-        [DllImport(SDKFileName, CallingConvention = CallingConvention.StdCall)]
+        [DllImport(SDKFileName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         public static extern IntPtr SDK360_GenTaskOrder(string lpcwTaskId, string lpcwFactoryOrderId, string lpcwUserId, string lpcwProductId, string lpcwProductDescription, string lpcwExt, int iSecondTimeOut);
 
-        [DllImport(SDKFileName, CallingConvention = CallingConvention.StdCall)]
+        [DllImport(SDKFileName, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         public static extern IntPtr SDK360_GetTaskOrderStatus(Int64 i64TaskOrderId, string lpcwExt, int iSecondTimeOut);
 
         [DllImport(SDKFileName, CallingConvention = CallingConvention.StdCall)]
