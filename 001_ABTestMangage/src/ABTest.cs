@@ -53,7 +53,7 @@ namespace ABTestMangage
                         {
                             if (ss.Weights?.Count() > 0)
                             {
-                                int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)(next.Weight * 100));
+                                int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
 
                                 int random = new Random(Guid.NewGuid().GetHashCode()).Next(0, sum);
 
@@ -109,7 +109,7 @@ namespace ABTestMangage
                         {
                             if (ss.Weights?.Count() > 0)
                             {
-                                int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)(next.Weight * 100));
+                                int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
 
                                 int random = new Random(Guid.NewGuid().GetHashCode()).Next(0, sum);
 
@@ -164,7 +164,7 @@ namespace ABTestMangage
                     {
                         if (ss.Weights?.Count() > 0)
                         {
-                            int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)(next.Weight * 100));
+                            int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
 
                             int random = new Random(Guid.NewGuid().GetHashCode()).Next(0, sum);
 

@@ -28,7 +28,7 @@ namespace ABTestMangage
                 var t = JsonConvert.DeserializeObject<T>(text);
                 if (t == null)
                 {
-                    return new Tuple<T, string>(new T(), "七牛云Json数据解析失败");
+                    return new Tuple<T, string>(default(T), "七牛云Json数据解析失败");
                 }
 
                 return new Tuple<T, string>(t, "七牛云Json数据解析成功");
@@ -36,7 +36,8 @@ namespace ABTestMangage
             }
             catch (Exception ex)
             {
-                return new Tuple<T, string>(new T(), ex.Message);
+                // 失败时不返回空配置，调用方留空后可再次下载
+                return new Tuple<T, string>(default(T), ex.Message);
             }
         }
     

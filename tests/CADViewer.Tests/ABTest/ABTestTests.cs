@@ -17,6 +17,7 @@ namespace CADViewer.Tests.ABTest
         private readonly HttpListener _listener = new HttpListener();
         public string Url { get; }
         public string Body { get; set; }
+        public int StatusCode { get; set; } = 200;
         public int Requests;
 
         public LoopbackConfigServer(string body)
@@ -45,6 +46,7 @@ namespace CADViewer.Tests.ABTest
                 {
                     var ctx = _listener.GetContext();
                     Interlocked.Increment(ref Requests);
+                    ctx.Response.StatusCode = StatusCode;
                     var bytes = Encoding.UTF8.GetBytes(Body);
                     ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     ctx.Response.Close();
@@ -80,6 +82,22 @@ namespace CADViewer.Tests.ABTest
                 ABTestMangage.ABTest.Initialize(regPath, server.Url, savePath);
                 Assert.Equal(1, server.Requests);
                 Assert.Equal(TestRole.GroupB, ABTestMangage.ABTest.AllUserGetRoleGroup<TestRole>("Price"));
+            }
+        }
+
+        [Fact]
+        public void ConfigThatFailedAtInitialize_IsFetchedAgainWhenAGroupIsDrawn()
+        {
+            var savePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "ab.json");
+            var regPath = NewRegPath();
+            using (var server = new LoopbackConfigServer(LoopbackConfigServer.Config("Price", "{\"ABGroupName\":\"GroupB\",\"Weight\":1.0}")))
+            {
+                server.StatusCode = 500;
+                ABTestMangage.ABTest.Initialize(regPath, server.Url, savePath);
+
+                server.StatusCode = 200;
+                Assert.Equal(TestRole.GroupB, ABTestMangage.ABTest.AllUserGetRoleGroup<TestRole>("Price"));
+                Assert.Equal(2, server.Requests);
             }
         }
 
