@@ -149,7 +149,17 @@ namespace Stores.Store
 
             try
             {
-                var json = File.ReadAllText(filePath).FromBase64();
+                string json;
+                // Read under the read lock, so a Set on the same key is never met half written.
+                _lock.EnterReadLock();
+                try
+                {
+                    json = File.ReadAllText(filePath).FromBase64();
+                }
+                finally
+                {
+                    _lock.ExitReadLock();
+                }
                 // Reads the value as object because only the expiry is needed here.
                 var wrapper = JsonConvert.DeserializeObject<DataWrapper<object>>(json, _serializerSettings);
 
