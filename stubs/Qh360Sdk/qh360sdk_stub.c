@@ -1,10 +1,10 @@
 /*
  * Stand-in for the native 360 pay SDK (Qh360Sdk\x86\360Lysdk.dll, Qh360Sdk\x64\360Lysdk64.dll) that
- * 008_TorlavexQh360Sdk imports. The real SDK talks to 360's payment servers; this plain stand-in keeps the
+ * Torlavex.Qh360Sdk imports. The real SDK talks to 360's payment servers; this plain stand-in keeps the
  * calls and the struct layouts 008 marshals so that the project's code runs here. An order is answered with a
  * QR payload made from that order, and every order stays unpaid: no payment ever arrives, so no pay status
  * change is reported. Its task centre holds no tasks. Mono loads it for both DLL names through the dllmap in
- * 008_TorlavexQh360Sdk/Torlavex.Qh360Sdk.dll.config. Built by build.sh beside it.
+ * Torlavex.Qh360Sdk/Torlavex.Qh360Sdk.dll.config. Built by build.sh beside it.
  */
 #include <pthread.h>
 #include <stdint.h>
