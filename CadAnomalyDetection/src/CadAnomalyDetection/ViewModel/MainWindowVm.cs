@@ -68,10 +68,10 @@ namespace CadAnomalyDetection.ViewModel
                 SetProperty(ref isSelectDefault, value);
             }
         }
-        private bool isNotify;
-        public bool IsNotify { get => isNotify;
+        private bool isNeverShowCadNotify;
+        public bool IsNeverShowCadNotify { get => isNeverShowCadNotify;
             set {
-                SetProperty(ref isNotify, value);
+                SetProperty(ref isNeverShowCadNotify, value);
             }
         }
         [RelayCommand]
@@ -132,10 +132,10 @@ namespace CadAnomalyDetection.ViewModel
             {
                 CadFileAssociation.SetCadFileAssociation();
             }
-            LocalFileStore.Instance.Set(RegistryHelper.IsNeverShowCadNotify,IsNotify);
+            LocalFileStore.Instance.Set(RegistryHelper.IsNeverShowCadNotify,IsNeverShowCadNotify);
             // Muting lasts three days from closing, e.g. closing at noon keeps notices off until
             // noon three days later; unmuting stores DateTime.MinValue.
-            LocalFileStore.Instance.Set(RegistryHelper.NeverShowCadNotifyTime,IsNotify?DateTime.Now.AddDays(3):DateTime.MinValue);
+            LocalFileStore.Instance.Set(RegistryHelper.NeverShowCadNotifyTime,IsNeverShowCadNotify?DateTime.Now.AddDays(3):DateTime.MinValue);
             System.Windows.Application.Current.Shutdown();
 
         }
