@@ -8,20 +8,20 @@ namespace System.Runtime.CompilerServices
         /// A single flag is stored as a one-element array so both constructors yield the same
         /// shape.
         /// </summary>
-        public NullableAttribute(byte B)
+        public NullableAttribute(byte value)
         {
             NullableFlags = new byte[1]
             {
-                B
+                value
             };
         }
 
         /// <summary>
         /// The array is kept as passed, not copied.
         /// </summary>
-        public NullableAttribute(byte[] B)
+        public NullableAttribute(byte[] value)
         {
-            NullableFlags = B;
+            NullableFlags = value;
         }
     }
 }

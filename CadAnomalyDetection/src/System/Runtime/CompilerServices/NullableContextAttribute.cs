@@ -7,9 +7,9 @@ namespace System.Runtime.CompilerServices
         /// <summary>
         /// One flag that applies across the whole type or method.
         /// </summary>
-        public NullableContextAttribute(byte B)
+        public NullableContextAttribute(byte value)
         {
-            Flag = B;
+            Flag = value;
         }
     }
 }

@@ -7,9 +7,9 @@ namespace System.Runtime.CompilerServices
         /// <summary>
         /// Stores the rules version as given, with no range check.
         /// </summary>
-        public RefSafetyRulesAttribute(int I)
+        public RefSafetyRulesAttribute(int version)
         {
-            Version = I;
+            Version = version;
         }
     }
 }
