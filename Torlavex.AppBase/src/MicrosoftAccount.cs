@@ -19,8 +19,7 @@ namespace Torlavex.AppBase
 
         public override async Task<User> LoginAsync(Window parentWindow = null)
         {
-            var getUserTask = Windows.System.User.FindAllAsync();
-            var users = await getUserTask;
+            var users = await Windows.System.User.FindAllAsync();
             var user = users.FirstOrDefault(x => x.AuthenticationStatus == UserAuthenticationStatus.LocallyAuthenticated && x.Type == UserType.LocalUser);
 
             if (user != null)

@@ -35,8 +35,7 @@ namespace Torlavex.AppBase.Microsoft
                 Torlavex.Common.TorlavexDev.Logger.Debug($"微软商品获取 参数是 {string.Join(",", ids ?? new string[] { })}", nameof(GetGoodsByIdsAsync));
                 var list = new List<Torlavex.Models.App.GoodsInfo>();
 
-                var getTask = GetDefaultStoreContext().GetAssociatedStoreProductsAsync(new[] { "Durable", "Consumable", "Subscription" });
-                var result = await getTask;
+                var result = await GetDefaultStoreContext().GetAssociatedStoreProductsAsync(new[] { "Durable", "Consumable", "Subscription" });
 
                 if (result.Products.Count == 0)
                 {
@@ -146,9 +145,7 @@ namespace Torlavex.AppBase.Microsoft
                 }
                 var context = GetDefaultStoreContext();
                 SetParent(context, parentWindow);
-                var getTask = context.RequestPurchaseAsync(goods.Id);
-
-                var result = await getTask;
+                var result = await context.RequestPurchaseAsync(goods.Id);
 
                 if (result.Status != StorePurchaseStatus.Succeeded || result.ExtendedError != null)
                 {
@@ -178,8 +175,7 @@ namespace Torlavex.AppBase.Microsoft
             }
             else
             {
-                var wndHelper = new WindowInteropHelper(parentWindow);
-                hWnd = wndHelper.EnsureHandle();
+                hWnd = new WindowInteropHelper(parentWindow).EnsureHandle();
             }
             ((IInitializeWithWindow)(object)storeContext).Initialize(hWnd);
         }
