@@ -20,7 +20,7 @@ namespace CADViewer
             this.DispatcherUnhandledException += App_DispatcherUnhandledException;
 
             // 启用开发者日志记录
-            AppManager.Current.EnabledDevLogs();
+            AppManager.Current.EnableDevLogs();
         }
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)

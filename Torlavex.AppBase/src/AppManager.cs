@@ -37,7 +37,7 @@ namespace Torlavex.AppBase
         /// </summary>
         public bool IsTestEnvironment { get; set; }
 
-        public void EnabledDevLogs()
+        public void EnableDevLogs()
         {
             Torlavex.Common.TorlavexDev.Logger.Enabled = true;
         }

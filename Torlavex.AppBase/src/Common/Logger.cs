@@ -5,7 +5,7 @@ using System.IO;
 namespace Torlavex.Common.TorlavexDev
 {
     /// <summary>
-    /// Developer log: off until AppManager.EnabledDevLogs; then each line goes to LogFile and is kept
+    /// Developer log: off until AppManager.EnableDevLogs; then each line goes to LogFile and is kept
     /// for the developer window.
     /// </summary>
     public static class Logger
