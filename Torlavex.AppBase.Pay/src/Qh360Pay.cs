@@ -117,10 +117,10 @@ namespace Torlavex.AppBase.Pay
             }
             for (var i = 1; i <= 3; i++)
             {
-                var r = await Qh360SdkHelper.CreateQrcodeOrderAsync(sdkOrder);
-                if (r.Errno != 0)
+                var response = await Qh360SdkHelper.CreateQrcodeOrderAsync(sdkOrder);
+                if (response.Errno != 0)
                 {
-                    if (i >= 3) throw new PaymentException($"360 Pay Error: {r.Errno}, {r.Msg}");
+                    if (i >= 3) throw new PaymentException($"360 Pay Error: {response.Errno}, {response.Msg}");
                     await Task.Delay(i * 2000);
                     continue;
                 }
@@ -128,9 +128,9 @@ namespace Torlavex.AppBase.Pay
                 return new QrcodeModel
                 {
                     OutTradeNo = outTradeNo,
-                    Qrcode = r.Qrcode,
+                    Qrcode = response.Qrcode,
                     PayType = PayType.Qh360Pay,
-                    Tag = r
+                    Tag = response
                 };
             }
 
