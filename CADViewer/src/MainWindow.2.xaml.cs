@@ -47,7 +47,7 @@ namespace CADViewer
             // Device-to-DIP factor; stays 1 until SourceInitialized sets it.
             double scale = 1;
             // AllowDrop is off above; dropped files arrive through this window-message hook.
-            ElevatedFileDroper droper = new ElevatedFileDroper();
+            ElevatedFileDropper droper = new ElevatedFileDropper();
             //2.添加如消息处理函数的代码
             this.SourceInitialized += delegate
             {

@@ -73,7 +73,7 @@ namespace CADViewer
             // WPF's own drop handling stays off; files arrive through the droper's hook instead.
             this.AllowDrop = false;
             double scale = 1;
-            ElevatedFileDroper droper = new ();
+            ElevatedFileDropper droper = new ();
             this.SourceInitialized += (sender, e) =>
             {
                 // The HWND exists only from SourceInitialized, so the hook is installed here.

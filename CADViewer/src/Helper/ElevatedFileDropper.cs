@@ -11,7 +11,7 @@ namespace CADViewer.Helper
     /// Receives files dropped from Explorer through the window's message hook (WM_DROPFILES), which
     /// also works when the program runs elevated and OLE drag and drop is blocked.
     /// </summary>
-    public class ElevatedFileDroper
+    public class ElevatedFileDropper
     {
         private const int WM_DROPFILES = 0x0233;
         private const int WM_COPYDATA = 0x004A;
