@@ -100,8 +100,7 @@ namespace CADViewer.Model
                 " Bitmap(*.bmp) | *.bmp| JPEG(*.jpg) | *.jpg| TIFF(*.tiff) | *.tiff|" +
                 " GIF(*.gif) | *.gif| PNG(*.png) | *.png| Enhanced Metafile Format(*.emf)| *.emf|" +
                 " Windows Metafile(*.wmf) | *.wmf| XAML file(*.xaml) | *.xaml|SVG File(*.svg) | *.svg";
-            bool? isSave = sfd.ShowDialog();
-            if (isSave == true)
+            if (sfd.ShowDialog() == true)
             {
                 return SaveToFile(CADEditor, sfd.FileName, sfd.FilterIndex);
             }
@@ -166,15 +165,15 @@ namespace CADViewer.Model
                         SaveAsImage(fileName, System.Drawing.Imaging.ImageFormat.Wmf);
                         break;
                     case FileFormat.PDF:
-                        var pdfExportSettings = new CADToPDF(cADEditor?.Image);
+                        var pdfExport = new CADToPDF(cADEditor?.Image);
                         // The finally disposes the PDF exporter even when writing throws.
                         try
                         {
-                            pdfExportSettings.SaveToFile(fileName);
+                            pdfExport.SaveToFile(fileName);
                         }
                         finally
                         {
-                            pdfExportSettings.Dispose();
+                            pdfExport.Dispose();
                         }
 
                         break;
@@ -189,8 +188,8 @@ namespace CADViewer.Model
                         }
                         break;
                     default:
-                        // HPGL-family and CGM extensions are handled by SaveAstherType.
-                        SaveAstherType(cADEditor, fileName, format);
+                        // HPGL-family and CGM extensions are handled by SaveAsOtherType.
+                        SaveAsOtherType(cADEditor, fileName, format);
                         break;
                 }
                 return true;
@@ -204,7 +203,7 @@ namespace CADViewer.Model
         /// <summary>
         /// Builds the vector exporter for formats that SaveToFile does not handle itself.
         /// </summary>
-        private void SaveAstherType(CADEditorControl cADEditor, string filename, FileFormat format)
+        private void SaveAsOtherType(CADEditorControl cADEditor, string filename, FileFormat format)
         {
             CADExport fileExport = null;
             switch (format)
@@ -282,7 +281,7 @@ namespace CADViewer.Model
                 this.CADEditor.Image.Painter.Settings.DefaultColor = System.Drawing.Color.Black.ToArgb();
                 // Compares references. This works because callers pass the shared
                 // ImageFormat.Emf/Wmf properties.
-                if ((object)imageFormat == (object)System.Drawing.Imaging.ImageFormat.Emf || (object)imageFormat == (object)System.Drawing.Imaging.ImageFormat.Wmf)
+                if (imageFormat == System.Drawing.Imaging.ImageFormat.Emf || imageFormat == System.Drawing.Imaging.ImageFormat.Wmf)
                 {
                     // Metafiles get no background fill. Raster formats get a white one.
                     this.CADEditor.Image.Painter.Settings.BackgroundColor = System.Drawing.Color.Transparent.ToArgb();
@@ -302,7 +301,7 @@ namespace CADViewer.Model
                     // disabled one exports rect alone.
                     if (this.CADEditor.Enabled)
                     {
-                        if ((object)imageFormat == (object)System.Drawing.Imaging.ImageFormat.Emf || (object)imageFormat == (object)System.Drawing.Imaging.ImageFormat.Wmf)
+                        if (imageFormat == System.Drawing.Imaging.ImageFormat.Emf || imageFormat == System.Drawing.Imaging.ImageFormat.Wmf)
                         {
                             this.CADEditor.Image.ExportToMetafile(fileName, rect, this.CADEditor.ClientRectangle);
                         }
@@ -313,7 +312,7 @@ namespace CADViewer.Model
                             this.CADEditor.Image.SaveToFile(fileName, imageFormat, rect, this.CADEditor.ClientRectangle, this.CADEditor.SetRasterSizeForm.ImagePixelFormat);
                         }
                     }
-                    else if ((object)imageFormat == (object)System.Drawing.Imaging.ImageFormat.Emf || (object)imageFormat == (object)System.Drawing.Imaging.ImageFormat.Wmf)
+                    else if (imageFormat == System.Drawing.Imaging.ImageFormat.Emf || imageFormat == System.Drawing.Imaging.ImageFormat.Wmf)
                     {
                         this.CADEditor.Image.ExportToMetafile(fileName, rect);
                     }

@@ -50,8 +50,7 @@ namespace CADViewer.Model
                 // SaveAsDwg.
                 sfd.Filter = "AutoCAD DWG(*.dwg)|*.dwg|AutoCAD DXF(*.dxf)|*.dxf|AutoCAD DWF(*.dwf)|*.dwf|Adobe Acrobat Document(*.pdf)|*.pdf|PNG(*.png)|*.png";
 
-                bool? isSave = sfd.ShowDialog();
-                if (isSave == true)
+                if (sfd.ShowDialog() == true)
                 {
                     string pngPath;
 
