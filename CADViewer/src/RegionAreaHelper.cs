@@ -13,14 +13,13 @@ namespace CADViewer
         /// </summary>
         public static Tuple<string, string> CalculateAreaPerimeter(CADImport.CADCollection<CADImport.DPoint> dPoints)
         {
-            Tuple<string, string> result;
             try
             {
                 if (dPoints.Count() > 1)
                 {
                     // SRID 4326 only tags the geometry. Area and Length are planar values in the
                     // drawing's own units.
-                    var g = NetTopologySuite.NtsGeometryServices.Instance.CreateGeometryFactory(4326);
+                    var geometryFactory = NetTopologySuite.NtsGeometryServices.Instance.CreateGeometryFactory(4326);
                     var points = dPoints.Select(d => new NetTopologySuite.Geometries.Coordinate(d.X, d.Y)).ToList();
                     // Closes the ring by repeating the first point, because a polygon shell must
                     // be a closed ring. Two distinct points still give too few coordinates for a
@@ -30,25 +29,23 @@ namespace CADViewer
                         var p = dPoints.First();
                         points.Add(new NetTopologySuite.Geometries.Coordinate(p.X, p.Y));
                     }
-                    var polygon = g.CreatePolygon(points.ToArray());
+                    var polygon = geometryFactory.CreatePolygon(points.ToArray());
                     // A 10 by 10 square gives ("100", "40"). ToString uses the current culture's
                     // decimal separator.
-                    result = new Tuple<string, string>(Math.Round(polygon.Area, 2).ToString(), Math.Round(polygon.Length, 2).ToString());
-                    return result;
+                    return new Tuple<string, string>(Math.Round(polygon.Area, 2).ToString(), Math.Round(polygon.Length, 2).ToString());
                 }
             }
             catch (Exception)
             {
 
             }
-            result = new Tuple<string, string>("","");
-            return result;
+            return new Tuple<string, string>("","");
         }
 
-        public static System.Drawing.Font CalculateFontSize(System.Drawing.Graphics g, string longString, System.Drawing.Size size, System.Drawing.Font PreferedFont)
+        public static System.Drawing.Font CalculateFontSize(System.Drawing.Graphics g, string longString, System.Drawing.Size size, System.Drawing.Font preferredFont)
         {
             // Let's calculate the optimum size
-            SizeF realSize = g.MeasureString(longString, PreferedFont);
+            SizeF realSize = g.MeasureString(longString, preferredFont);
 
             // Integer size values are promoted to float, so the ratio is not truncated.
             float HeightScaleRatio = size.Height / realSize.Height;
@@ -56,10 +53,10 @@ namespace CADViewer
 
             // The smaller ratio is taken so the text fits both the width and the height.
             float ScaleRatio = (HeightScaleRatio < WidthScaleRatio) ? HeightScaleRatio : WidthScaleRatio;
-            float ScaleFontSize = PreferedFont.Size * ScaleRatio;
+            float ScaleFontSize = preferredFont.Size * ScaleRatio;
             // The scaled size is halved. Preferred 20pt, measured 200x40, target 100x40: the ratio
             // is 0.5, which gives 10, so the font is 5pt.
-            return new System.Drawing.Font(PreferedFont.FontFamily, ScaleFontSize / 2);
+            return new System.Drawing.Font(preferredFont.FontFamily, ScaleFontSize / 2);
         }
 
         public static System.Drawing.Rectangle GetBoundingRectangle(List<System.Drawing.PointF> points)

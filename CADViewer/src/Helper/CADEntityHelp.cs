@@ -48,11 +48,11 @@ namespace CADViewer.Helper
 
             if (firstEntity is CADCircle firstCircle)
             {
-                if (secondEntity is CADCircle scondCircle)
+                if (secondEntity is CADCircle secondCircle)
                 {
-                    return firstCircle.LineWeight == scondCircle.LineWeight &&
-                                     firstCircle.Point == scondCircle.Point &&
-                                     firstCircle.Radius == scondCircle.Radius;
+                    return firstCircle.LineWeight == secondCircle.LineWeight &&
+                                     firstCircle.Point == secondCircle.Point &&
+                                     firstCircle.Radius == secondCircle.Radius;
                 }
             }
             else if (firstEntity is CADArc firstArc)

@@ -236,14 +236,14 @@ namespace CADViewer.Model
         public void FitView()
         {
             // 打印具体的Layer和Material
-            foreach (var a in EyeShotDesign.OpenBlock.Entities)
+            foreach (var entity in EyeShotDesign.OpenBlock.Entities)
             {
-                if (a is null)
+                if (entity is null)
                 {
                     continue;
                 }
 
-                Console.WriteLine(a.LayerName + "--" + a.MaterialName);
+                Console.WriteLine(entity.LayerName + "--" + entity.MaterialName);
             }
 
             EyeShotDesign.ZoomFit();
@@ -269,12 +269,11 @@ namespace CADViewer.Model
             try
             {
                 SaveFileDialog saveDialog = new SaveFileDialog();
-                var exportFilter = "Bitmap (*.bmp)|*.bmp" +
+                saveDialog.Filter = "Bitmap (*.bmp)|*.bmp" +
                         "|" + "Portable Network Graphics (*.png)|*.png" +
                         "|" + "Windows metafile (*.wmf)|*.wmf" +
                         "|" + "Enhanced Windows Metafile (*.emf)|*.emf" +
                         "|" + ImportExportHelper.GetExportFilter(exportFormats.SurfaceAndBrep | exportFormats.Mesh);
-                saveDialog.Filter = exportFilter;
 
                 if (saveDialog.ShowDialog() == true)
                 {

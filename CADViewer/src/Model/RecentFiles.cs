@@ -91,10 +91,10 @@ namespace CADViewer.Model {
             var fileItems = new System.Collections.Generic.List<FileItem>();
             try {
                 using (FileStream stream = new FileStream(RecentFilePath, FileMode.Open, FileAccess.Read, FileShare.Read)) {
-                    using (ResourceReader rr = new ResourceReader(stream)) {
-                        var asm = rr.GetEnumerator();
-                        while (asm.MoveNext()) {
-                            fileItems.Add(new FileItem(DateTime.Parse(asm.Key.ToString()), asm.Value.ToString()));
+                    using (ResourceReader reader = new ResourceReader(stream)) {
+                        var entries = reader.GetEnumerator();
+                        while (entries.MoveNext()) {
+                            fileItems.Add(new FileItem(DateTime.Parse(entries.Key.ToString()), entries.Value.ToString()));
                         }
 
                     }
@@ -119,11 +119,11 @@ namespace CADViewer.Model {
         public void Save() {
             try {
                 using (FileStream stream = new FileStream(RecentFilePath, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite)) {
-                    using (ResourceWriter rw = new ResourceWriter(stream)) {
+                    using (ResourceWriter writer = new ResourceWriter(stream)) {
                         foreach (var item in this) {
                             // The timestamp in the round-trip format is the resource key, so entries made
                             // within one second keep keys of their own.
-                            rw.AddResource(item.OperationDateTime.ToString("o"), item.PathName);
+                            writer.AddResource(item.OperationDateTime.ToString("o"), item.PathName);
                         }
                     }
                 }

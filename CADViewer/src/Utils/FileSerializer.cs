@@ -45,8 +45,7 @@ namespace CADViewer.Utils
                 // 打开文件流并读取序列化后的数据
                 using (FileStream stream = new FileStream(filePath, FileMode.Open))
                 {
-                    T obj = (T)formatter.Deserialize(stream);
-                    return obj;
+                    return (T)formatter.Deserialize(stream);
                 }
             }
             catch (Exception)

@@ -74,8 +74,7 @@ namespace CADViewer.Utils.Notify
                     return null;
 
                 var json = File.ReadAllText(targetFile);
-                var config = JsonConvert.DeserializeObject<TargetInstallConfig>(json);
-                return config;
+                return JsonConvert.DeserializeObject<TargetInstallConfig>(json);
             }
             catch
             {

@@ -49,7 +49,7 @@ namespace devDept.CustomControls.Win32Types
         {
             // Abs keeps the width non-negative when right is less than left. left=50, right=10
             // gives 40 rather than a wrapped uint.
-            get { return (uint)System.Math.Abs((int)(this.right - this.left)); }  // Abs needed for BIDI OS
+            get { return (uint)System.Math.Abs(this.right - this.left); }  // Abs needed for BIDI OS
             // Keeps left fixed and moves right to left plus the new width.
             set { right = (int)(left + value); }
         }
@@ -60,7 +60,7 @@ namespace devDept.CustomControls.Win32Types
         /// <returns></returns>
         internal uint Height
         {
-            get { return (uint)System.Math.Abs((int)(this.bottom - this.top)); }  // Abs needed for BIDI OS
+            get { return (uint)System.Math.Abs(this.bottom - this.top); }  // Abs needed for BIDI OS
             set { bottom = (int)(top + value); }
         }
 
