@@ -42,7 +42,7 @@ namespace CADViewer.Pay.ViewModel
             // One coupon per discount amount; the description names the plan it is limited to.
             foreach (DiscountAmount discount in DiscountAmountHelper.GetDiscountAmounts(false))
             {
-                Coupons.Add(new Coupons { Amount = (decimal)discount.Amount, Describe = "仅限"+ discount.VipType.GetVipName()+"使用" });
+                Coupons.Add(new Coupons { Amount = discount.Amount, Describe = "仅限"+ discount.VipType.GetVipName()+"使用" });
             }
             CountDown = TimeSpan.FromMinutes(10);
             // Ticks on the current dispatcher at DataBind priority, so the bound property is set

@@ -47,10 +47,10 @@ namespace CADViewer.Pay.ViewModel
                 {
                     PermanentGood = permanentGoods.First();
                     RetainGood = permanentGoods[1];
-                    ForverOriginalPrice = permanentGood.Price;
+                    ForeverOriginalPrice = permanentGood.Price;
                     if (retainGood != null)
                     {
-                        LimitedDiscount = ForverOriginalPrice - retainGood.Price;
+                        LimitedDiscount = ForeverOriginalPrice - retainGood.Price;
                         ReduceAgain = retainGood.Price - permanentGoods[2].Price;
                     }
                 }

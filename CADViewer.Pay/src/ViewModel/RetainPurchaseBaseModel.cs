@@ -13,12 +13,12 @@ namespace CADViewer.Pay.ViewModel
         /// </summary>
         private decimal limitedOffer =50;
         private decimal limitedOfferPrice = 35;
-        private decimal forverOriginalPrice = 0;
+        private decimal foreverOriginalPrice = 0;
         private decimal continueOffer=6;
-        public decimal ForverOriginalPrice
+        public decimal ForeverOriginalPrice
         {
-            get => forverOriginalPrice;
-            set => SetValue(ref forverOriginalPrice, value);
+            get => foreverOriginalPrice;
+            set => SetValue(ref foreverOriginalPrice, value);
         }
 
         public decimal LimitedOffer
@@ -49,16 +49,16 @@ namespace CADViewer.Pay.ViewModel
                         // Example: third-id price 198 with coupon 30 gives an original of 228.
                         // LimitedOfferPrice comes back to 198, and a retain price of 168 makes
                         // ContinueOffer 30.
-                        ForverOriginalPrice=good.First().Price+CouponAmount;
+                        ForeverOriginalPrice=good.First().Price+CouponAmount;
 
                         goodId = PaymentIdManage.GetRetainId();
                         if (!string.IsNullOrEmpty(goodId))
                         {
                             // An empty retain result throws on First, which skips the list load
                             // below.
-                            var RetainGood = await AppManager.Current.Payment.GetGoodsByIdsAsync(goodId);
-                            ContinueOffer = good.First().Price- RetainGood.First().Price;
-                            LimitedOfferPrice=ForverOriginalPrice-CouponAmount;
+                            var retainGoods = await AppManager.Current.Payment.GetGoodsByIdsAsync(goodId);
+                            ContinueOffer = good.First().Price- retainGoods.First().Price;
+                            LimitedOfferPrice=ForeverOriginalPrice-CouponAmount;
                         }
                     }
                 }

@@ -40,18 +40,18 @@ namespace CADViewer.Pay.ViewModel
 
                     // First throws if the list has no PermanentDiscount entry. The empty catch
                     // below then skips the rest, including the goods list.
-                    CouponAmount = (decimal)discounts.First(x => x.VipType == VipType.PermanentDiscount).Amount;
+                    CouponAmount = discounts.First(x => x.VipType == VipType.PermanentDiscount).Amount;
                     // The struck-through price is the current price plus the coupon. For example,
                     // 98 + 20 = 118.
-                    ForverOriginalPrice = good.First(x => x.VipType == VipType.PermanentDiscount).Price + CouponAmount;
+                    ForeverOriginalPrice = good.First(x => x.VipType == VipType.PermanentDiscount).Price + CouponAmount;
                     var goodId = PaymentIdManage.GetRetainId();
                     if (!string.IsNullOrEmpty(goodId))
                     {
-                        var RetainGood = await AppManager.Current.Payment.GetGoodsByIdsAsync(new[] { goodId });
+                        var retainGoods = await AppManager.Current.Payment.GetGoodsByIdsAsync(new[] { goodId });
                         // The saving is the lifetime price minus the retention price. For example,
                         // 98 - 68 = 30.
-                        ContinueOffer = good.First(x => x.VipType == VipType.PermanentDiscount).Price - RetainGood.First().Price;
-                        LimitedOfferPrice = ForverOriginalPrice - CouponAmount;
+                        ContinueOffer = good.First(x => x.VipType == VipType.PermanentDiscount).Price - retainGoods.First().Price;
+                        LimitedOfferPrice = ForeverOriginalPrice - CouponAmount;
                     }
                 }
                 var goodCodes = PaymentIdManage.GetRetainId();
