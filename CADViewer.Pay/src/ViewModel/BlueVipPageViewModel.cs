@@ -37,7 +37,7 @@ namespace CADViewer.Pay.ViewModel
         private int _tabIndex;
         public override string WindowName => "MainVipPage";
 
-        public string DriverId => AppManager.Current.Account.User.DeviceUserId;
+        public string DeviceId => AppManager.Current.Account.User.DeviceUserId;
 
         public  ICommand LoginCommand { get; set; }
 
@@ -45,7 +45,7 @@ namespace CADViewer.Pay.ViewModel
 
         public ICommand AskCommand { get; set; }
 
-        public ICommand CloseingCommand { get; set; }
+        public ICommand ClosingCommand { get; set; }
 
         public int Discount
         { 
@@ -184,15 +184,15 @@ namespace CADViewer.Pay.ViewModel
         protected override async Task LoadGoodsAsync()
         {
             // Once the sub-ten coupon has been received, a different set of price ids is loaded.
-            var has = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowSubTenCouponReceived, () => false);
+            var isSubTenCouponReceived = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowSubTenCouponReceived, () => false);
          
          
-           await LoadGoodsAsync(PaymentIdManage.GetVipPagePriceIds(has));
+           await LoadGoodsAsync(PaymentIdManage.GetVipPagePriceIds(isSubTenCouponReceived));
         }
 
         protected override void ChangeGoodsInfo(ref GoodsInfo[] goodsArray)
         {
-            var ds = DiscountAmountHelper.GetDiscountAmounts();
+            var discounts = DiscountAmountHelper.GetDiscountAmounts();
             foreach (var goodsItem in goodsArray)
             {
                 goodsItem.Name = goodsItem.VipType.GetVipName();
@@ -202,30 +202,30 @@ namespace CADViewer.Pay.ViewModel
 
                 if (goodsItem.VipType == VipType.YearVip)
                 {
-                    var s = ds.FirstOrDefault(x => x.VipType == VipType.YearVip).Amount;
+                    var amount = discounts.FirstOrDefault(x => x.VipType == VipType.YearVip).Amount;
                     // OrgPrice is shown as the price before the cut: a price of 98 with a cut of
                     // 50 gives 148.
-                    goodsItem.OrgPrice = goodsItem.Price + s;
+                    goodsItem.OrgPrice = goodsItem.Price + amount;
                     // Discount is 50 only until a year plan is processed here.
-                    Discount = s;
+                    Discount = amount;
                     goodsItem.Recommended = true;
                     goodsItem.Desc2 = "历史最低";
                     // This replaces the per-day text set above for the year plan.
-                    goodsItem.Desc1 = $"限时立减{s}元";
+                    goodsItem.Desc1 = $"限时立减{amount}元";
                 }
 
                 if (goodsItem.VipType == VipType.Monthly)
                 {
-                    var s = ds.FirstOrDefault(x => x.VipType == VipType.Monthly).Amount;
-                    goodsItem.OrgPrice = goodsItem.Price + s;
+                    var amount = discounts.FirstOrDefault(x => x.VipType == VipType.Monthly).Amount;
+                    goodsItem.OrgPrice = goodsItem.Price + amount;
                 }
 
 
                 // One-day and three-day plans both use the ThreeDay cut amount.
                 if (goodsItem.VipType == VipType.ThreeDay || goodsItem.VipType == VipType.OneDay)
                 {
-                    var s = ds.FirstOrDefault(x => x.VipType == VipType.ThreeDay).Amount;
-                    goodsItem.OrgPrice = goodsItem.Price + s;
+                    var amount = discounts.FirstOrDefault(x => x.VipType == VipType.ThreeDay).Amount;
+                    goodsItem.OrgPrice = goodsItem.Price + amount;
                     goodsItem.Desc1 = $"新客尝鲜价";
                 }
 
@@ -233,8 +233,8 @@ namespace CADViewer.Pay.ViewModel
                 // the pop-up in ContentRendered can lower them in view.
                 if (AppManager.Current.Account.User.IsVip == false)
                 {
-                    var has= StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowCouponReceived, () => false);
-                    if (has == false)
+                    var isCouponReceived= StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowCouponReceived, () => false);
+                    if (isCouponReceived == false)
                     {
                     
 
@@ -270,19 +270,19 @@ namespace CADViewer.Pay.ViewModel
             {
                 if (AppManager.Current.Account.User.IsVip == false)
                 {
-                    var has = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowCouponReceived, () => false);
-                    if (has == false)
+                    var isCouponReceived = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowCouponReceived, () => false);
+                    if (isCouponReceived == false)
                     {
                         if (ABTestInfo.Coupons20251225Role == Coupons20251225Type.HadCoupons)
                         {
                             //刷卡券弹窗
                             await Task.Delay(500);
 
-                            var w = this.Window;
+                            var window = this.Window;
 
-                            if (w != null && w.IsLoaded)
+                            if (window != null && window.IsLoaded)
                             {
-                                var v =await HandyControl.Controls.Dialog.Show<CouponReceiveView>("Vip").GetResultAsync<bool>();
+                                await HandyControl.Controls.Dialog.Show<CouponReceiveView>("Vip").GetResultAsync<bool>();
                                 //更新数据
                                var items= DiscountAmountHelper.GetDiscountAmounts();
 
@@ -298,16 +298,16 @@ namespace CADViewer.Pay.ViewModel
                             //刷降价弹窗
 
                             await Task.Delay(500);
-                            var w = this.Window;
+                            var window = this.Window;
 
-                            if (w != null && w.IsLoaded)
+                            if (window != null && window.IsLoaded)
                             {
-                                var re = await HandyControl.Controls.Dialog.Show<LimitedTimeDiscountView>("Vip").Initialize<LimitedTimeDiscountViewModel>(vm =>
+                                var result = await HandyControl.Controls.Dialog.Show<LimitedTimeDiscountView>("Vip").Initialize<LimitedTimeDiscountViewModel>(vm =>
                                                                                                            {
                                                                                                                
                                                                                                            }).GetResultAsync<bool>();
 
-                                if (re)
+                                if (result)
                                 {
                                     //更新数据
                                     var items = DiscountAmountHelper.GetDiscountAmounts();
@@ -446,8 +446,8 @@ namespace CADViewer.Pay.ViewModel
                         // The coupon is offered on every later close until it is accepted.
                         // Accepting stores the flag and reloads goods with the other price ids,
                         // and the return keeps the page open.
-                        var has = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowSubTenCouponReceived, () => false);
-                        if (has == false)
+                        var isSubTenCouponReceived = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowSubTenCouponReceived, () => false);
+                        if (isSubTenCouponReceived == false)
                         {
                             var result = await HandyControl.Controls.Dialog.Show<VipCouponView>("Vip").GetResultAsync<bool>();
                             if (result)

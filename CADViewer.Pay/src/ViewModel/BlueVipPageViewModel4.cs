@@ -55,14 +55,14 @@ namespace CADViewer.Pay.ViewModel
             get { return "MainVipPage"; }
         }
 
-        public string DriverId
+        public string DeviceId
         {
             get { return AppManager.Current.Account.User.DeviceUserId; }
         }
         public ICommand LoginCommand { get; set; }
         public ICommand ContactServiceCommand { get; set; }
         public ICommand AskCommand { get; set; }
-        public ICommand CloseingCommand { get; set; }
+        public ICommand ClosingCommand { get; set; }
 
         public int Discount
         {
@@ -232,7 +232,7 @@ namespace CADViewer.Pay.ViewModel
                     goodsInfo.Desc1 = "新客尝鲜价";
                 }
 
-                if ((int)goodsInfo.VipType is (int)VipType.ShortTerm)
+                if (goodsInfo.VipType is VipType.ShortTerm)
                 {
                     goodsInfo.Desc1 = "短期使用";
                 }
@@ -250,8 +250,8 @@ namespace CADViewer.Pay.ViewModel
                 if (!AppManager.Current.Account.User.IsVip)
                 {
                     //显示优惠卷
-                    var isShowCouponReceivedSate = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowCouponReceived, () => false);
-                    if (!isShowCouponReceivedSate)
+                    var isCouponReceived = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowCouponReceived, () => false);
+                    if (!isCouponReceived)
                     {
                         // This short wait runs before the dialog. The IsLoaded check then skips
                         // the dialog if the window has closed in the meantime.
@@ -396,8 +396,8 @@ namespace CADViewer.Pay.ViewModel
                         base.OnClose();
                         return;
                     }
-                    var isShowCouponReceivedSateTen = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowSubTenCouponReceived, () => false);
-                    if (!isShowCouponReceivedSateTen)
+                    var isSubTenCouponReceived = StoreEx.GetOrCreate(AppManager.Current.DataManager.LocalStore, RegistryHelper.IsShowSubTenCouponReceived, () => false);
+                    if (!isSubTenCouponReceived)
                     {
                         //显示优惠卷
                         var result = await Dialog.Show<VipCouponView>("Vip").GetResultAsync<bool>();
