@@ -20,16 +20,16 @@ public class ViewModelLocator
     public ViewModelLocator()
     {
         //配置依赖注入服务
-        var serivices = new ServiceCollection();
-        serivices.AddSingleton<AppStore>();
+        var services = new ServiceCollection();
+        services.AddSingleton<AppStore>();
         // The channel is built once here and registered as a singleton, so every consumer shares
         // this one proxy to the host's named-pipe endpoint.
         var factory = new ChannelFactory<IRpcService>(new NetNamedPipeBinding(), new EndpointAddress("net.pipe://localhost/PluginService"));
         var channel = factory.CreateChannel();
-        serivices.AddSingleton<IRpcService>(channel);
+        services.AddSingleton<IRpcService>(channel);
         // Ioc.Default accepts only one configuration, so this constructor must run once; Channel
         // and AppStore resolve only after it has.
-        Ioc.Default.ConfigureServices(serivices.BuildServiceProvider());
+        Ioc.Default.ConfigureServices(services.BuildServiceProvider());
     }
 
     public IRpcService Channel => Ioc.Default.GetService<IRpcService>();

@@ -12,9 +12,9 @@ public class PayDescConvert : IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-        if (value is PayTypeInfo payrInfo)
+        if (value is PayTypeInfo payTypeInfo)
         {
-            return payrInfo.PayType == Torlavex.Models.App.PayType.AliPay ? "支付宝" : "微信";
+            return payTypeInfo.PayType == Torlavex.Models.App.PayType.AliPay ? "支付宝" : "微信";
         }
 
         return null;

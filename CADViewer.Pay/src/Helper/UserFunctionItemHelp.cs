@@ -15,12 +15,12 @@ public class UserFunctionItemHelp
     /// </summary>
     public static int GetRemainingTimes(object data)
     {
-        var version = QueryUserScore();
+        var times = QueryUserScore();
         if (data is UserFunctionItem[] list)
         {
-            version += list.Sum(x => x.UseNumber);
+            times += list.Sum(x => x.UseNumber);
         }
-        return version;
+        return times;
     }
     
     // 处理扣减，总共需要扣减requiredUses次

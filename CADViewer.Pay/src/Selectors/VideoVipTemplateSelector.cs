@@ -20,7 +20,7 @@ public class VideoVipTemplateSelector : DataTemplateSelector
     public override DataTemplate SelectTemplate(object item, DependencyObject container)
     {
         // 检查是否是推荐项
-        if (item is GoodItem menuItem && menuItem.GoodsInfo.Recommended)
+        if (item is GoodItem goodItem && goodItem.GoodsInfo.Recommended)
         {
             return RecommendedTemplate ;
         }

@@ -126,12 +126,12 @@ namespace CADViewer.Pay.ViewModel
         }
 
         /// <summary>
-        /// The local function captures EndDateTime. Each expiry calls CountdownFinishes and then
+        /// The local function captures endDateTime. Each expiry calls CountdownFinishes and then
         /// sets a new end, so the countdown repeats indefinitely.
         /// </summary>
         public void StartCountdown()
         {
-            DateTime EndDateTime = DateTime.Now;
+            DateTime endDateTime = DateTime.Now;
 
             void SetEndDateTime()
             {
@@ -140,13 +140,13 @@ namespace CADViewer.Pay.ViewModel
                     case CountdownMode.Daily:
                         // Daily mode ends at the next midnight, so the display runs down through
                         // 23:59:59.
-                        EndDateTime = DateTime.Today.AddDays(1).Date; // 计算今天或当前日期所在的每一天23:59:59.999（天）
+                        endDateTime = DateTime.Today.AddDays(1).Date; // 计算今天或当前日期所在的每一天23:59:59.999（天）
                         break;
                     case CountdownMode.OneMinute:
-                        EndDateTime = DateTime.Now.AddMinutes(1);                // 1分钟倒计时
+                        endDateTime = DateTime.Now.AddMinutes(1);                // 1分钟倒计时
                         break;
                     case CountdownMode.TenMinutes:
-                        EndDateTime = DateTime.Now.AddMinutes(10);               // 10分钟倒计时
+                        endDateTime = DateTime.Now.AddMinutes(10);               // 10分钟倒计时
                         break;
                 }
             }
@@ -159,7 +159,7 @@ namespace CADViewer.Pay.ViewModel
             CouponCountDownTimer.Interval = new TimeSpan(0, 0, 0, 0, 30);
             CouponCountDownTimer.Tick += (a, b) =>
             {
-                CountDownTimeSpan = EndDateTime - DateTime.Now;
+                CountDownTimeSpan = endDateTime - DateTime.Now;
                 if (CountDownTimeSpan <= TimeSpan.Zero)
                 {
                     // 倒计时结束

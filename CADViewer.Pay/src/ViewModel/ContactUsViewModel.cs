@@ -15,7 +15,7 @@ namespace CADViewer.Pay.ViewModel
     public  class ContactUsViewModel : IDialogResultable<bool>
     {
 
-        private string img_codePath1;
+        private string imgCodePath;
         private string gzhName;
         public bool Result { get; set; }
 
@@ -23,7 +23,7 @@ namespace CADViewer.Pay.ViewModel
 
         public string img_codePath { get => 
                "/CADViewer.Pay;component/Image/img_code.png";
-            set => img_codePath1 = value; }
+            set => imgCodePath = value; }
 
         public string GZHName { 
             get {

@@ -51,9 +51,9 @@ namespace CADViewer.Pay.ViewModel
             if (infos?.Count()>0)
             {
                 // Highest VipType first; only that good is marked recommended.
-                var codesOrder = infos.OrderByDescending(x => x.VipType).ToList();
-                codesOrder.FirstOrDefault().Recommended = true;
-                foreach (var item in codesOrder)
+                var orderedGoods = infos.OrderByDescending(x => x.VipType).ToList();
+                orderedGoods.FirstOrDefault().Recommended = true;
+                foreach (var item in orderedGoods)
                 {
                     item.Name = $"{item.BuyCount}点数";
                     // Price per point to two decimals: 30 for 100 points gives 0.3. A BuyCount of

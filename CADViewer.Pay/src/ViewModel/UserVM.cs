@@ -186,8 +186,8 @@ namespace CADViewer.Pay.ViewModel
             var dialog = new VipTransferTipView();
             // The view's DataContext must be a VipTransferTipViewModel, otherwise setting State
             // throws.
-            var result = dialog.DataContext as VipTransferTipViewModel;
-            result.State = state;
+            var viewModel = dialog.DataContext as VipTransferTipViewModel;
+            viewModel.State = state;
             dialog.ShowDialog();
         }
 
