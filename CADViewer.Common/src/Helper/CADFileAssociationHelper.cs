@@ -8,7 +8,7 @@ namespace CADViewer.Common.Helper
     /// Per-user file associations under HKEY_CURRENT_USER\Software\Classes: the extension names its
     /// ProgId, the ProgId holds the icon and the open command.
     /// </summary>
-    public static class CADFileAssociationHelpr
+    public static class CADFileAssociationHelper
     {
         private const string ClassesPath = @"Software\Classes\";
         private const string UserChoicePath = @"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\{0}\UserChoice";

@@ -35,7 +35,7 @@ namespace CADViewer.Common.Utils
                 foreach (var fileFormat in SupportedFileFormats)
                 {
                     progId = AppStartConfig.Current.ProgIdPrefix + fileFormat;
-                    if (!flush && !CADFileAssociationHelpr.IsAssociated(fileFormat, progId))
+                    if (!flush && !CADFileAssociationHelper.IsAssociated(fileFormat, progId))
                     {
                         flush = true;
                     }
@@ -44,22 +44,22 @@ namespace CADViewer.Common.Utils
                         var iconPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Image\\default.ico");
                         if (File.Exists(iconPath))
                         {
-                            CADFileAssociationHelpr.SetAssociation(fileFormat, progId, null, commandForOpen,iconPath);
+                            CADFileAssociationHelper.SetAssociation(fileFormat, progId, null, commandForOpen,iconPath);
                         }
                         else
                         {
-                            CADFileAssociationHelpr.SetAssociation(fileFormat, progId, null, commandForOpen,
+                            CADFileAssociationHelper.SetAssociation(fileFormat, progId, null, commandForOpen,
                                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Image","cad.ico"));
                         }
                     }
                     else
                     {
-                        CADFileAssociationHelpr.CancelAssociation(fileFormat, progId);
+                        CADFileAssociationHelper.CancelAssociation(fileFormat, progId);
                     }
                 }
                 if (flush)
                 {
-                    CADFileAssociationHelpr.FlushIcons();
+                    CADFileAssociationHelper.FlushIcons();
                 }
             }
         }

@@ -106,7 +106,7 @@ namespace CADViewer.Common.Utils
                 var open = $"\"{exePath}\" \"%1\"";
                 foreach (var format in formats)
                 {
-                    CADFileAssociationHelpr.SetAssociation(format, AppStartConfig.Current.ProgIdPrefix + format, null, open, iconPath);
+                    CADFileAssociationHelper.SetAssociation(format, AppStartConfig.Current.ProgIdPrefix + format, null, open, iconPath);
                 }
             }
         }
@@ -120,7 +120,7 @@ namespace CADViewer.Common.Utils
             // associated.
             foreach (var format in SupportedFileFormats)
             {
-                CADFileAssociationHelpr.CancelAssociation(format, AppStartConfig.Current.ProgIdPrefix + format);
+                CADFileAssociationHelper.CancelAssociation(format, AppStartConfig.Current.ProgIdPrefix + format);
             }
         }
         /// <summary>
@@ -136,7 +136,7 @@ namespace CADViewer.Common.Utils
             }
             // True as soon as one extension is not associated with its own ProgId. An empty list
             // gives false.
-            return formats.Any(item => !CADFileAssociationHelpr.IsAssociated(item, AppStartConfig.Current.ProgIdPrefix + item));
+            return formats.Any(item => !CADFileAssociationHelper.IsAssociated(item, AppStartConfig.Current.ProgIdPrefix + item));
         }
         /// <summary>
         /// 图片文件格式关联状态
@@ -149,7 +149,7 @@ namespace CADViewer.Common.Utils
             {
                 formats = ImageFileAssociationFormats;
             }
-            return formats.Any(item => !CADFileAssociationHelpr.IsAssociated(item, AppStartConfig.Current.ProgIdPrefix + item));
+            return formats.Any(item => !CADFileAssociationHelper.IsAssociated(item, AppStartConfig.Current.ProgIdPrefix + item));
         }
 
         /// <summary>

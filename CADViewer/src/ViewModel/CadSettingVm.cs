@@ -152,7 +152,7 @@ namespace CADViewer.ViewModel
                 // ends up in both states.
                 RecommendAppManager.ResetRecommendAppForExts(unExt.ToArray());
                 RecommendAppManager.SetRecommendAppForExts(ext.ToArray());
-                CADFileAssociationHelpr.FlushIcons();
+                CADFileAssociationHelper.FlushIcons();
             }
             else
             {
