@@ -39,7 +39,7 @@ namespace CADViewer.Common.Utils
                 };
                 AppManager.Current.IsFirstRun = config.IsFirstRun;
 
-                InintABTest();
+                InitABTest();
 
                 // The Microsoft Store signs in and sells through the Store; the builds run jointly with
                 // 360 sell through the 360 pay SDK. The others keep the framework's own sign-in and pays.
@@ -63,7 +63,7 @@ namespace CADViewer.Common.Utils
         /// Fetches the A/B config of the platform (once; later starts read the saved copy) and sets every
         /// ABTestInfo group. A new user is drawn into a group, which is kept in the registry.
         /// </summary>
-        public static void InintABTest()
+        public static void InitABTest()
         {
             var config = AppStartConfig.Current;
             var fileName = $"CadABTestConfig_{config.Platform}.json";

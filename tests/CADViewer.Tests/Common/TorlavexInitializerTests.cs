@@ -11,7 +11,7 @@ namespace CADViewer.Tests.Common
 {
     /// <summary>
     /// Job C2: the groups are drawn at start from the A/B config, which the program's setting points at
-    /// (here a loopback server). InintABTest is the A/B part of StartupInit, and 002's start; StartupInit
+    /// (here a loopback server). InitABTest is the A/B part of StartupInit, and 002's start; StartupInit
     /// itself reads the entry assembly's version, which a test host does not have.
     /// </summary>
     public class TorlavexInitializerTests
@@ -20,7 +20,7 @@ namespace CADViewer.Tests.Common
             "{\"ABTestName\":\"" + testName + "\",\"IsOpen\":1,\"Weights\":[{\"ABGroupName\":\"" + group + "\",\"Weight\":1.0}]}";
 
         [Fact]
-        public void InintABTest_AssignsTheRolesFromTheServedConfig_AndPinsThem()
+        public void InitABTest_AssignsTheRolesFromTheServedConfig_AndPinsThem()
         {
             var config = AppStartConfig.Current;
             var packageName = config.PackageName;
@@ -40,7 +40,7 @@ namespace CADViewer.Tests.Common
             {
                 config.ABTestConfigUrl = server.Url;
 
-                TorlavexInitializer.InintABTest();
+                TorlavexInitializer.InitABTest();
 
                 Assert.Equal(1, server.Requests);
                 Assert.Equal(Price20250923Type.Test, ABTestInfo.Price20250923Role);
@@ -54,7 +54,7 @@ namespace CADViewer.Tests.Common
                 // A later start keeps the pinned groups, even when the config has changed since.
                 server.Body = "{\"ABGroups\":[" + Group(ABTestInfo.Price20250923, "BasePrice") + "]}";
                 ABTestInfo.Price20250923Role = Price20250923Type.Default;
-                TorlavexInitializer.InintABTest();
+                TorlavexInitializer.InitABTest();
                 Assert.Equal(Price20250923Type.Test, ABTestInfo.Price20250923Role);
                 Assert.Equal(1, server.Requests);
             }

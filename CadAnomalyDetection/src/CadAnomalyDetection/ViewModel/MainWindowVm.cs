@@ -43,7 +43,7 @@ namespace CadAnomalyDetection.ViewModel
                 // it shuts the application down.
                 System.Threading.Tasks.Task.Run(() =>
                 {
-                    TorlavexInitializer.InintABTest();
+                    TorlavexInitializer.InitABTest();
                     var local = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
                     // Same workspace path as Program, set before the store is read.
                     LocalFileStore.Instance.SetWorkspace(System.IO.Path.Combine(local, $"{AppStartConfig.Current.PackageName}_{AppStartConfig.Current.Platform}", "Stores"));
