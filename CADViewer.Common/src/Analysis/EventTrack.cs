@@ -85,7 +85,7 @@ namespace CADViewer.Common.Analysis
         /// <summary>
         /// 发送新建文件埋点
         /// </summary>
-        public static void SendCreatNewFileEvent()
+        public static void SendCreateNewFileEvent()
         {
             // Params is null, not an empty collection. Events sent through SendEvent always carry
             // a non-null Params, so the two paths differ.
@@ -512,8 +512,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_FileAssociationTip(string actionType = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "FileAssociationTip",
                 Params = new CustomEventParams
@@ -527,15 +526,14 @@ namespace CADViewer.Common.Analysis
         /// Both keys are always sent, defaulting to "". The key "Loaction" is sent exactly as
         /// spelled, and ReportLoadPage uses the same spelling.
         /// </summary>
-        public static void ReportButtonClick(string Loaction = "", string actionType = "")
+        public static void ReportButtonClick(string location = "", string actionType = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "Button_Click",
                 Params = new CustomEventParams
                 {
-                    ["Loaction"] = Loaction,
+                    ["Loaction"] = location,
                     ["ActionType"] = actionType
                 }
             });
@@ -543,8 +541,7 @@ namespace CADViewer.Common.Analysis
 
         public static void Report_ConverterButtonClick(string actionType = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "ConverterButtonClick",
                 Params = new CustomEventParams
@@ -555,19 +552,18 @@ namespace CADViewer.Common.Analysis
         }
 
         /// <summary>
-        /// PageName has no default and is sent as given. Loaction defaults to "" and uses the same
+        /// PageName has no default and is sent as given. location defaults to "" and uses the same
         /// key spelling as ReportButtonClick.
         /// </summary>
-        public static void ReportLoadPage(string PageName, string Loaction = "")
+        public static void ReportLoadPage(string PageName, string location = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "PageLoad",
                 Params = new CustomEventParams
                 {
                     ["PageName"] = PageName,
-                    ["Loaction"] = Loaction
+                    ["Loaction"] = location
                 }
             });
         }
@@ -577,8 +573,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void ReportFunctionType(string Type)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "FunctionType",
                 Params = new CustomEventParams
@@ -593,8 +588,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void ReportFileLocation(string Type)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "FileLocationType",
                 Params = new CustomEventParams
@@ -610,8 +604,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_ConverterAddFile(string convertType, string State, string Reason = "", string ex = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "Converter_AddFile",
                 Params = new CustomEventParams
@@ -630,8 +623,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_TopChangeConvertType(string convertType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "Top_ChangeConvertType",
                 Params = new CustomEventParams
@@ -643,8 +635,7 @@ namespace CADViewer.Common.Analysis
 
         public static void Report_ChangeConvertType(string convertType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "Converter_ChangeConvertType",
                 Params = new CustomEventParams
@@ -660,8 +651,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_OpenFile(string FileType, string course, string State, string Reason = "", string ex = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "OpenFile",
                 Params = new CustomEventParams
@@ -681,8 +671,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_ConvertProcess(string convertType, string ActionType, string state = "", string reason = "", string ex = "")
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "Converter_ConvertProcess",
                 Params = new CustomEventParams
@@ -707,8 +696,7 @@ namespace CADViewer.Common.Analysis
 
         public static void Report_VipPageLoad(string pageType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "VipPageLoad",
                 Params = new CustomEventParams
@@ -720,8 +708,7 @@ namespace CADViewer.Common.Analysis
 
         public static void Report_OpenVipWhenClose(string pageType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "CloseReten_PageLoad",
                 Params = new CustomEventParams
@@ -750,8 +737,7 @@ namespace CADViewer.Common.Analysis
             // This runs first, so the library exception report is sent even if building the second
             // event fails.
             SendExceptionEvent(ex);
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "Exception",
                 Params = new CustomEventParams
@@ -768,8 +754,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_DragFiles(string convertType, string ActionType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "DragFiles",
                 Params = new CustomEventParams
@@ -782,8 +767,7 @@ namespace CADViewer.Common.Analysis
 
         public static void Report_FileConversion(string convertType, string ActionType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "FileConversion",
                 Params = new CustomEventParams
@@ -799,8 +783,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_ConversionSuccessRate(string convertType, string Statistics)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "ConversionStatistics",
                 Params = new CustomEventParams
@@ -816,8 +799,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_AddFiles(string convertType, string ActionType)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "AddFiles",
                 Params = new CustomEventParams
@@ -833,8 +815,7 @@ namespace CADViewer.Common.Analysis
         /// </summary>
         public static void Report_UsageFunctions(string FeaturesName)
         {
-            var ins = Torlavex.AppBase.AppManager.Current.Analysis;
-            ins.SendEvent(new CustomEventData()
+            Torlavex.AppBase.AppManager.Current.Analysis.SendEvent(new CustomEventData()
             {
                 EventName = "UsageFunctions",
                 Params = new CustomEventParams

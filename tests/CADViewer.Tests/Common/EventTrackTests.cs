@@ -29,7 +29,7 @@ namespace CADViewer.Tests.Common
         {
             EventTrack.SendLoginEvent(isDeviceLogin: true);
             EventTrack.FunctionReport("VipPage", "Show");
-            EventTrack.SendCreatNewFileEvent();
+            EventTrack.SendCreateNewFileEvent();
             EventTrack.ReportButtonClick("Toolbar", "Print");
             EventTrack.SendExceptionEvent(new InvalidOperationException("boom"));
 
