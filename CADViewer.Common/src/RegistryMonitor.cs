@@ -53,15 +53,14 @@ namespace CADViewer.Common
                 {
                     m_key = regKey;
                     m_waitHandle = new ManualResetEvent(false);
-                    int result = 0;
                     // Only values of this key are watched, not subkeys. ThreadAgnostic keeps the
                     // notification from being tied to the lifetime of the calling thread. In
                     // asynchronous mode the event is signalled instead of the call blocking.
-                    result =RegNotifyChangeKeyValue(m_key.Handle, false, m_notifyFilter|RegNotifyFilter.ThreadAgnostic, m_waitHandle.SafeWaitHandle, fAsynchronous: true);
+                    RegNotifyChangeKeyValue(m_key.Handle, false, m_notifyFilter|RegNotifyFilter.ThreadAgnostic, m_waitHandle.SafeWaitHandle, fAsynchronous: true);
                     
-                    // A timeout of -1 waits forever. executeOnlyOnce matches the one-shot registry
+                    // Timeout.Infinite waits forever. executeOnlyOnce matches the one-shot registry
                     // notification, so Callback runs once.
-                    m_registered = ThreadPool.RegisterWaitForSingleObject(m_waitHandle, new WaitOrTimerCallback(Callback), null, -1, executeOnlyOnce: true);
+                    m_registered = ThreadPool.RegisterWaitForSingleObject(m_waitHandle, new WaitOrTimerCallback(Callback), null, Timeout.Infinite, executeOnlyOnce: true);
                 }
             }
             catch (Exception ex)

@@ -40,23 +40,22 @@ namespace CADViewer.Common.Model
         public string GetSign()
         {
             string str = "noncestr=" + noncestr + "&timestamp=" + timestamp + "&key=" + AppStartConfig.Current.AuthKey;
-            str = GetMD5WithString(str).ToUpper(); ;
-            return str;
+            return GetMD5WithString(str).ToUpper();
         }
         public string GetMD5WithString(string source)
         {
             MD5CryptoServiceProvider md5CryptoServiceProvider = new MD5CryptoServiceProvider();
             byte[] bytes = Encoding.UTF8.GetBytes(source);
-            byte[] hash2 = md5CryptoServiceProvider.ComputeHash(bytes, 0, bytes.Length);
+            byte[] hash = md5CryptoServiceProvider.ComputeHash(bytes, 0, bytes.Length);
             md5CryptoServiceProvider.Clear();
-            string text = string.Empty;
-            for (int i = 0; i < hash2.Length; i++)
+            string hex = string.Empty;
+            for (int i = 0; i < hash.Length; i++)
             {
-                text += Convert.ToString(hash2[i], 16).PadLeft(2, '0');
+                hex += Convert.ToString(hash[i], 16).PadLeft(2, '0');
             }
 
-            text = text.PadLeft(32, '0');
-            return text;
+            hex = hex.PadLeft(32, '0');
+            return hex;
         }
     }
 }

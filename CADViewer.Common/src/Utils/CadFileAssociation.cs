@@ -196,18 +196,18 @@ namespace CADViewer.Common.Utils
         public static bool NeedShowAssociationPrompt()
         {
             //不是已经关联就需要提示
-            var promptAssociation = LocalFileStore.Instance.Get(RegistryHelper.IsOpenCadAssociation, false);
+            var associationOn = LocalFileStore.Instance.Get(RegistryHelper.IsOpenCadAssociation, false);
             //获取设置关联的cad后缀名
             var localAssociatedFile = RegistryHelper
                 .GetKeyValue(AppStartConfig.Current.AppRegPath,
                     RegistryHelper.CadAssociation, "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             //是否已加载过
-            var diff = SupportedFileFormats.OrderBy(x => x).SequenceEqual(localAssociatedFile.OrderBy(x => x));
+            var sameFormats = SupportedFileFormats.OrderBy(x => x).SequenceEqual(localAssociatedFile.OrderBy(x => x));
             // The prompt is skipped only when the stored flag is true and the saved
             // comma-separated list holds exactly the supported extensions, ignoring order.
             // Example: a saved ".dwg,.dxf" still prompts. Duplicates count, and so does the
             // Windows 7 list being shorter.
-            return !(promptAssociation && diff);
+            return !(associationOn && sameFormats);
         }
     }
 }
