@@ -9,6 +9,10 @@ namespace CADViewer.Common.Utils
     /// <summary>
     /// 文件关联
     /// </summary>
+    /// <remarks>
+    /// The association the old start sets: a fixed list without .dwf, then an icon refresh. The
+    /// program uses CadFileAssociation.
+    /// </remarks>
     public class CADFileAssociation
     {
         /// <summary>
