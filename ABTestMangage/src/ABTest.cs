@@ -63,8 +63,7 @@ namespace ABTestMangage
 
                                 foreach (var item in ss.Weights)
                                 {
-                                    double current = item.Weight * 100;
-                                    total += (int)Math.Round(current, 0);
+                                    total += (int)Math.Round(item.Weight * 100, 0);
 
                                     if (total > random)
                                     {
@@ -78,7 +77,7 @@ namespace ABTestMangage
                 }
             }
 
-            value = value ?? ((Enums)default(Enums)).ToString();
+            value = value ?? default(Enums).ToString();
 
             Registry.SetValue(RegPath, testName, value);
 
@@ -119,8 +118,7 @@ namespace ABTestMangage
 
                                 foreach (var item in ss.Weights)
                                 {
-                                    double current = item.Weight * 100;
-                                    total += (int)Math.Round(current, 0);
+                                    total += (int)Math.Round(item.Weight * 100, 0);
 
                                     if (total > random)
                                     {
@@ -134,7 +132,7 @@ namespace ABTestMangage
                 }
             }
 
-            value = value ?? ((Enums)default(Enums)).ToString();
+            value = value ?? default(Enums).ToString();
 
             Registry.SetValue(RegPath, testName, value);
 
@@ -174,8 +172,7 @@ namespace ABTestMangage
 
                             foreach (var item in ss.Weights)
                             {
-                                double current = item.Weight * 100;
-                                total += (int)Math.Round(current, 0);
+                                total += (int)Math.Round(item.Weight * 100, 0);
 
                                 if (total > random)
                                 {
@@ -188,7 +185,7 @@ namespace ABTestMangage
                 }
             }
 
-            value = value ?? ((Enums)default(Enums)).ToString();
+            value = value ?? default(Enums).ToString();
 
             Registry.SetValue(RegPath, testName, value);
 

@@ -18,7 +18,7 @@ namespace ABTestMangage
                     using (var wc = new WebClientPro(5000))
                     {
                         wc.Encoding = System.Text.Encoding.UTF8;
-                        wc.Timeout = (int)5000;
+                        wc.Timeout = 5000;
                         wc.DownloadFile(new Uri(url), path);
                     }
                 }
@@ -48,7 +48,7 @@ namespace ABTestMangage
                 using (var wc = new WebClientPro(5000))
                 {
                     wc.Encoding = System.Text.Encoding.UTF8;
-                    wc.Timeout = (int)3000;
+                    wc.Timeout = 3000;
 
                     string result = wc.DownloadString(new Uri(url));
 
