@@ -47,13 +47,13 @@ namespace ABTestMangage
                 {
                     if (ABGroupInstance?.ABGroups?.Count() > 0)
                     {
-                        var ss = ABGroupInstance?.ABGroups?.FirstOrDefault(x => x.ABTestName == testName && x.IsOpen == 1);
+                        var groupDetail = ABGroupInstance?.ABGroups?.FirstOrDefault(x => x.ABTestName == testName && x.IsOpen == 1);
 
-                        if (ss != null)
+                        if (groupDetail != null)
                         {
-                            if (ss.Weights?.Count() > 0)
+                            if (groupDetail.Weights?.Count() > 0)
                             {
-                                int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
+                                int sum = groupDetail.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
 
                                 int random = new Random(Guid.NewGuid().GetHashCode()).Next(0, sum);
 
@@ -61,7 +61,7 @@ namespace ABTestMangage
 
                                 int total = 0;
 
-                                foreach (var item in ss.Weights)
+                                foreach (var item in groupDetail.Weights)
                                 {
                                     total += (int)Math.Round(item.Weight * 100, 0);
 
@@ -102,13 +102,13 @@ namespace ABTestMangage
                 {
                     if (ABGroupInstance?.ABGroups?.Count() > 0)
                     {
-                        var ss = ABGroupInstance?.ABGroups?.FirstOrDefault(x => x.ABTestName == testName && x.IsOpen == 1);
+                        var groupDetail = ABGroupInstance?.ABGroups?.FirstOrDefault(x => x.ABTestName == testName && x.IsOpen == 1);
 
-                        if (ss != null)
+                        if (groupDetail != null)
                         {
-                            if (ss.Weights?.Count() > 0)
+                            if (groupDetail.Weights?.Count() > 0)
                             {
-                                int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
+                                int sum = groupDetail.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
 
                                 int random = new Random(Guid.NewGuid().GetHashCode()).Next(0, sum);
 
@@ -116,7 +116,7 @@ namespace ABTestMangage
 
                                 int total = 0;
 
-                                foreach (var item in ss.Weights)
+                                foreach (var item in groupDetail.Weights)
                                 {
                                     total += (int)Math.Round(item.Weight * 100, 0);
 
@@ -156,13 +156,13 @@ namespace ABTestMangage
             {
                 if (ABGroupInstance?.ABGroups?.Count() > 0)
                 {
-                    var ss = ABGroupInstance?.ABGroups?.FirstOrDefault(x => x.ABTestName == testName && x.IsOpen == 1);
+                    var groupDetail = ABGroupInstance?.ABGroups?.FirstOrDefault(x => x.ABTestName == testName && x.IsOpen == 1);
 
-                    if (ss != null)
+                    if (groupDetail != null)
                     {
-                        if (ss.Weights?.Count() > 0)
+                        if (groupDetail.Weights?.Count() > 0)
                         {
-                            int sum = ss.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
+                            int sum = groupDetail.Weights.Aggregate(0, (all, next) => all += (int)Math.Round(next.Weight * 100, 0));
 
                             int random = new Random(Guid.NewGuid().GetHashCode()).Next(0, sum);
 
@@ -170,7 +170,7 @@ namespace ABTestMangage
 
                             int total = 0;
 
-                            foreach (var item in ss.Weights)
+                            foreach (var item in groupDetail.Weights)
                             {
                                 total += (int)Math.Round(item.Weight * 100, 0);
 

@@ -23,15 +23,15 @@ namespace ABTestMangage
                     }
                 }
 
-                string text = File.ReadAllText(path);
+                string json = File.ReadAllText(path);
 
-                var t = JsonConvert.DeserializeObject<T>(text);
-                if (t == null)
+                var config = JsonConvert.DeserializeObject<T>(json);
+                if (config == null)
                 {
                     return new Tuple<T, string>(default(T), "七牛云Json数据解析失败");
                 }
 
-                return new Tuple<T, string>(t, "七牛云Json数据解析成功");
+                return new Tuple<T, string>(config, "七牛云Json数据解析成功");
 
             }
             catch (Exception ex)
