@@ -272,7 +272,7 @@ namespace Torlavex.Qh360Sdk
         /// <param name="secondTimeOut"></param>
         /// <returns></returns>
         [MethodTest]
-        public static Torlavex.Qh360Sdk.Models.Qh360SdkTaskCenterListResponse GetTastCenterList([SaveFlag] int secondTimeOut)
+        public static Torlavex.Qh360Sdk.Models.Qh360SdkTaskCenterListResponse GetTaskCenterList([SaveFlag] int secondTimeOut)
         {
             var handle = Torlavex.Qh360Sdk.Native.Qh360SdkWrapper.SDK360_GetTaskCenterList(secondTimeOut);
             var response_ptr = Torlavex.Qh360Sdk.Native.Qh360SdkWrapper.SDK360_GetBody(handle);
@@ -289,8 +289,8 @@ namespace Torlavex.Qh360Sdk
         /// <param name="secondTimeOut"></param>
         /// <returns></returns>
         [MethodTest]
-        public static async Task<Torlavex.Qh360Sdk.Models.Qh360SdkTaskCenterListResponse> GetTastCenterListAsync([SaveFlag] int secondTimeOut)
-            => await Task.Run(() => GetTastCenterList(secondTimeOut)).ConfigureAwait(false);
+        public static async Task<Torlavex.Qh360Sdk.Models.Qh360SdkTaskCenterListResponse> GetTaskCenterListAsync([SaveFlag] int secondTimeOut)
+            => await Task.Run(() => GetTaskCenterList(secondTimeOut)).ConfigureAwait(false);
     }
 
 

@@ -97,7 +97,7 @@ namespace Torlavex.Qh360Sdk.Models
         /// 例如，2020-01-01。传NULL则代表当前日期。
         /// </summary>
         public string FirstDeductionTime { get; set; }
-        internal void CopyFromOderResponse(Native.OderRequest oderRequest)
+        internal void CopyFromOderRequest(Native.OderRequest oderRequest)
         {
             Amount = oderRequest.dwAmount;
             OrderCreateTime = oderRequest.tOrderCreateTime;
