@@ -9,7 +9,7 @@ using Xunit;
 namespace CADViewer.Tests.Anomaly
 {
     /// <summary>
-    /// Jobs A2 and A4 (CadAnomalyDetection.exe): what the notice reports. Open, Open folder and Close end in
+    /// CadAnomalyDetection.exe's Open and Close: what the notice reports. Open, Open folder and Close end in
     /// Application.Current.Shutdown (WPF) in the same method bodies as the process start and the stored
     /// flags, so only the report they share runs here.
     /// </summary>

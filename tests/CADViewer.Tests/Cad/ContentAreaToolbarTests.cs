@@ -11,7 +11,7 @@ using Xunit;
 namespace CADViewer.Tests.Cad
 {
     /// <summary>
-    /// Jobs V3 and V4: the content area's toolbar commands, as the toolbar buttons run them, reach the
+    /// The content area's toolbar commands, as the toolbar buttons run them, reach the
     /// selected tab's drawing.
     /// </summary>
     public class ContentAreaToolbarTests : IDisposable

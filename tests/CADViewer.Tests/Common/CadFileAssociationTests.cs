@@ -9,7 +9,7 @@ using Xunit;
 namespace CADViewer.Tests.Common
 {
     /// <summary>
-    /// Job C3 on the per-user registry (Mono keeps its own HKEY_CURRENT_USER).
+    /// File associations on the per-user registry (Mono keeps its own HKEY_CURRENT_USER).
     /// </summary>
     public class CadFileAssociationTests : IDisposable
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace CADViewer.Tests.Common
 {
     /// <summary>
-    /// Job C1: EventTrack's events reach the analytics stand-in, which writes one JSON line per event.
+    /// EventTrack's events reach the analytics stand-in, which writes one JSON line per event.
     /// </summary>
     public class EventTrackTests : IDisposable
     {

@@ -10,8 +10,8 @@ using Xunit;
 namespace CADViewer.Tests.Common
 {
     /// <summary>
-    /// Job C2: the groups are drawn at start from the A/B config, which the program's setting points at
-    /// (here a loopback server). InitABTest is the A/B part of StartupInit, and 002's start; StartupInit
+    /// A/B groups: the groups are drawn at start from the A/B config, which the program's setting points at
+    /// (here a loopback server). InitABTest is the A/B part of StartupInit, and CadAnomalyDetection's start; StartupInit
     /// itself reads the entry assembly's version, which a test host does not have.
     /// </summary>
     public class TorlavexInitializerTests

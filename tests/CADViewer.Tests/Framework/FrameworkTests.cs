@@ -13,7 +13,7 @@ using Xunit;
 namespace CADViewer.Tests.Framework
 {
     /// <summary>
-    /// The framework's managers registered as 003 Program.cs does, over the goods/order service
+    /// The framework's managers registered as CADViewer's Program.cs does, over the goods/order service
     /// stand-in and a local store in a temporary folder.
     /// </summary>
     public class FrameworkTests : ProgramManagersTestBase

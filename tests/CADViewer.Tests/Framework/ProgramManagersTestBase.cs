@@ -7,7 +7,7 @@ using Torlavex.Server;
 namespace CADViewer.Tests.Framework
 {
     /// <summary>
-    /// The framework's managers registered as 003 Program.cs does, over a local store and the
+    /// The framework's managers registered as CADViewer's Program.cs does, over a local store and the
     /// goods/order service stand-in's data in a temporary folder.
     /// </summary>
     public abstract class ProgramManagersTestBase : IDisposable

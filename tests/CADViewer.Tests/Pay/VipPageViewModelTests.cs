@@ -12,7 +12,7 @@ using Xunit;
 namespace CADViewer.Tests.Pay
 {
     /// <summary>
-    /// The VIP page's goods as the page loads them from the goods service stand-in (job P2).
+    /// The VIP page's goods as the page loads them from the goods service stand-in.
     /// </summary>
     public class VipPageViewModelTests : ProgramManagersTestBase
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace CADViewer.Tests.Qh360Sdk
 {
     /// <summary>
-    /// Job P4: 007's 360 QR pay registered as TorlavexInitializer registers it on a 360 platform, over the
+    /// The 360 QR pay (Torlavex.AppBase.Pay) registered as TorlavexInitializer registers it on a 360 platform, over the
     /// native 360 SDK stand-in (stubs/Qh360Sdk) and the order service stand-in.
     /// </summary>
     public class Qh360PayTests : ProgramManagersTestBase

@@ -13,7 +13,7 @@ using Xunit;
 namespace CADViewer.Tests.Start
 {
     /// <summary>
-    /// Job V9: the settings screen's view model over the registry (Mono keeps its own
+    /// The settings screen's view model over the registry (Mono keeps its own
     /// HKEY_CURRENT_USER) and the local store. Apply ends in CloseView, which needs WPF: not run here.
     /// </summary>
     public class CadSettingVmTests : IDisposable

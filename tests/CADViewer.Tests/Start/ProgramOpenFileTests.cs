@@ -9,7 +9,7 @@ using Xunit;
 namespace CADViewer.Tests.Start
 {
     /// <summary>
-    /// Job V1's last step and V2's command-line forms: Program's OpenFile, as the first and a second
+    /// The start's last step and the command-line forms of opening a drawing: Program's OpenFile, as the first and a second
     /// launch call it, reaches CADContentAreaVM.ExecuteOpenFileAsync with the file and the source, seen
     /// in the open event the analytics stand-in records.
     /// </summary>
