@@ -77,9 +77,9 @@ namespace Stores.Store
         {
             if (Exists(key)) return Get<T>(key);
 
-            var items = func();
-            Set(key, items, expiry);
-            return items;
+            var value = func();
+            Set(key, value, expiry);
+            return value;
         }
 
         /// <summary>
