@@ -26,12 +26,12 @@ namespace CADViewer
         static void Main(string[] args)
         {
             AppDomain.CurrentDomain.ProcessExit += OnProcessExit;
-            var _wrapper = new SingleInstanceWrapper();
+            var wrapper = new SingleInstanceWrapper();
             // Startup fires only in the first instance. Later launches raise StartupNextInstance
             // in this process instead.
-            _wrapper.Startup += (sender, e) => { RunStartupAsync(e); };
+            wrapper.Startup += (sender, e) => { RunStartup(e); };
             // Handles the second launch's arguments here.
-            _wrapper.StartupNextInstance += (sender, e) =>
+            wrapper.StartupNextInstance += (sender, e) =>
             {
                 // These two keywords are treated as tasks, not as file paths: only the task's own
                 // window shows, on the UI thread, and the running viewer keeps running.
@@ -48,16 +48,16 @@ namespace CADViewer
                 }
             };
 
-            _wrapper.Run(args);
+            wrapper.Run(args);
         }
 
-        private static void RunStartupAsync(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs e)
+        private static void RunStartup(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs e)
         {
             // Uninstall is recognised only on first start, not from a later launch.
             var isTaskExec = (e.CommandLine?.Count > 0 && (e.CommandLine?.FirstOrDefault() == "WindowStart_AssociationTip" || e.CommandLine?.FirstOrDefault() == "WindowStart_CouponPopup" || e.CommandLine?.FirstOrDefault()?.Equals("Uninstall") == true));
-            var _app = new App();
-            _app.InitializeComponent();
-            _app.Exit += OnApplicationExit;
+            var app = new App();
+            app.InitializeComponent();
+            app.Exit += OnApplicationExit;
             // The language resources are loaded before any window is created.
             Common.Model.AppStartConfig.SetAppLanguage("/CADViewer.Common;component/Langs");
 
@@ -86,7 +86,7 @@ namespace CADViewer
             // Windows are created here on the UI thread. The background task only shows them
             // through the dispatcher. The main window is made first: WPF makes the first window
             // made the application's MainWindow, whose Closing the content area hooks.
-            _app.MainWindow = new MainWindow();
+            app.MainWindow = new MainWindow();
             var startWindow = ViewModelLocator.Instance.AppStore.ShowPreloadWindow ? new Windows.AppStartWindow() : null;
             // Runs on a thread-pool thread, so any UI work inside must go through the Dispatcher.
             ViewModelLocator.Instance.AppStore.InitTask = Task.Run(async () =>
@@ -142,32 +142,32 @@ namespace CADViewer
             // Without the preload window, the main window is shown directly; task launches show only
             // their own window, or none.
             if (ViewModelLocator.Instance.AppStore.ShowPreloadWindow == false && !isTaskExec)
-                _app.MainWindow.Show();
+                app.MainWindow.Show();
             // Blocks until the application exits.
-            _app.Run();
+            app.Run();
         }
 
         private static void OpenFile(string[] args)
         {
             if (args?.Length > 0)
             {
-                var str = "";
+                var filePath = "";
                 // The first argument is either "ShellOpen_<source>|<path>" or a plain path. For
                 // example, "ShellOpen_x|C:\a.dwg" opens C:\a.dwg with source "ShellOpen_x".
-                var strArr = args[0].Split('|');
-                if (strArr.Length > 0 && strArr[0].StartsWith("ShellOpen_"))
+                var parts = args[0].Split('|');
+                if (parts.Length > 0 && parts[0].StartsWith("ShellOpen_"))
                 {
-                    str = strArr[1];
+                    filePath = parts[1];
                 }
                 else
                 {
-                    str = strArr[0];
+                    filePath = parts[0];
                 }
 
                 // The extension is lowercased before the lookup, so ".DWG" matches ".dwg".
-                if (System.IO.File.Exists(str) && CadFileAssociation.SupportedFileFormats.Contains(System.IO.Path.GetExtension(str).ToLower()))
+                if (System.IO.File.Exists(filePath) && CadFileAssociation.SupportedFileFormats.Contains(System.IO.Path.GetExtension(filePath).ToLower()))
                 {
-                    CADContentAreaVM.Current.ExecuteOpenFileAsync(str, strArr[0].StartsWith("ShellOpen_") ? strArr[0] : "DoubleClick");
+                    CADContentAreaVM.Current.ExecuteOpenFileAsync(filePath, parts[0].StartsWith("ShellOpen_") ? parts[0] : "DoubleClick");
                 }
             }
         }
