@@ -77,8 +77,8 @@ namespace CADViewer
             this.SourceInitialized += (sender, e) =>
             {
                 // The HWND exists only from SourceInitialized, so the hook is installed here.
-                var hwnd = new WindowInteropHelper(this);
-                droper.HwndSource = HwndSource.FromHwnd(hwnd.Handle);
+                var interopHelper = new WindowInteropHelper(this);
+                droper.HwndSource = HwndSource.FromHwnd(interopHelper.Handle);
                 // Device pixels per unit; at 150% scaling this is 1.5, so a drop at 300 px maps to
                 // 200.
                 scale = droper.HwndSource.CompositionTarget.TransformToDevice.M22;

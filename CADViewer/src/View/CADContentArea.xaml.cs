@@ -47,16 +47,16 @@ namespace CADViewer.View
                     //!!!!!!!!!!手动触发当前选项卡的关闭事件进行数据存储!!!!!!!!!!!!!!!
                     foreach (HandyControl.Interactivity.TriggerBase item in Interaction.GetTriggers(tabItems))
                     {
-                        var tri = item as RoutedEventTrigger;
-                        if (tri != null && tri.RoutedEvent == HandyControl.Controls.TabItem.ClosingEvent)
+                        var trigger = item as RoutedEventTrigger;
+                        if (trigger != null && trigger.RoutedEvent == HandyControl.Controls.TabItem.ClosingEvent)
                         {
-                            var e2c = tri.Actions.FirstOrDefault() as EventToCommand;
-                            if (e2c != null)
+                            var eventToCommand = trigger.Actions.FirstOrDefault() as EventToCommand;
+                            if (eventToCommand != null)
                             {
                                 // The source is the TabControl, not a TabItem, and the args arrive
                                 // already cancelled and handled.
-                                CancelRoutedEventArgs routedEventargs = new CancelRoutedEventArgs(HandyControl.Controls.TabItem.ClosingEvent, tabItems) { Cancel = true, Handled = true };
-                                e2c.Command?.Execute(routedEventargs);
+                                CancelRoutedEventArgs closingArgs = new CancelRoutedEventArgs(HandyControl.Controls.TabItem.ClosingEvent, tabItems) { Cancel = true, Handled = true };
+                                eventToCommand.Command?.Execute(closingArgs);
                             }
                         }
                     }
