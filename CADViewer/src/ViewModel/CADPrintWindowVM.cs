@@ -27,7 +27,7 @@ namespace CADViewer.ViewModel
         {
             get
             {
-                return CADPrintWindowVM._current.Value;
+                return _current.Value;
             }
         }
 
@@ -37,10 +37,10 @@ namespace CADViewer.ViewModel
 
         private void OnLoad(CADPictureBox pictureBox)
         {
-            this.PrinterList = CADViewer.Common.Extensions.ListEx.ToObservableCollection<string>(this.GetPrintList());
-            this.SelectPrinter = this.PrinterList.FirstOrDefault<string>();
-            this.PaperSizeList = CADViewer.Common.Extensions.ListEx.ToObservableCollection<PaperSize>(this.GetPaperSizeList(this.SelectPrinter));
-            this.SelectPaperSize = this.PaperSizeList.FirstOrDefault<PaperSize>();
+            this.PrinterList = this.GetPrintList().ToObservableCollection();
+            this.SelectPrinter = this.PrinterList.FirstOrDefault();
+            this.PaperSizeList = this.GetPaperSizeList(this.SelectPrinter).ToObservableCollection();
+            this.SelectPaperSize = this.PaperSizeList.FirstOrDefault();
             this.cADPictureBox = pictureBox;
             if (this.cADEditor != null)
             {
@@ -89,8 +89,8 @@ namespace CADViewer.ViewModel
                     X = 300,
                     Y = 300,
                 };
-                float scaleX = (float)e.PageBounds.Width / (float)this.cADPictureBox.Width;
-                float scaleY = (float)e.PageBounds.Height / (float)this.cADPictureBox.Height;
+                float scaleX = (float)e.PageBounds.Width / this.cADPictureBox.Width;
+                float scaleY = (float)e.PageBounds.Height / this.cADPictureBox.Height;
                 e.Graphics.ScaleTransform(scaleX, scaleY);
                 this.cADEditor.Image.Painter.Settings.IsShowLineWeight = false;
                 this.cADEditor.Image.Painter.Settings.TTFSmoothing = TTFSmoothing.ClearType;
@@ -124,8 +124,8 @@ namespace CADViewer.ViewModel
         {
             if (this.SelectPrinter != null)
             {
-                this.PaperSizeList = CADViewer.Common.Extensions.ListEx.ToObservableCollection<PaperSize>(this.GetPaperSizeList(this.SelectPrinter));
-                this.SelectPaperSize = this.PaperSizeList.FirstOrDefault<PaperSize>();
+                this.PaperSizeList = this.GetPaperSizeList(this.SelectPrinter).ToObservableCollection();
+                this.SelectPaperSize = this.PaperSizeList.FirstOrDefault();
             }
         }
 
@@ -258,7 +258,7 @@ namespace CADViewer.ViewModel
             {
                 return;
             }
-            CADMatrix newMat = (CADImport.CADMatrix)this.cADEditor.Image.Painter.DrawMatrix.Clone();
+            CADMatrix newMat = (CADMatrix)this.cADEditor.Image.Painter.DrawMatrix.Clone();
             if (resize)
             {
                 DPoint zoomRatio = new DPoint(zoomRatioUniform, zoomRatioUniform, zoomRatioUniform);
@@ -278,7 +278,7 @@ namespace CADViewer.ViewModel
             // kept.
             if (center)
             {
-                CADImport.CADMatrix.MatOffset(newMat, clientRectangle.Center - newMat.AffinePtXMat(this.cADEditor.Image.Center));
+                CADMatrix.MatOffset(newMat, clientRectangle.Center - newMat.AffinePtXMat(this.cADEditor.Image.Center));
             }
             if (resize | center)
             {
@@ -291,18 +291,18 @@ namespace CADViewer.ViewModel
         /// For example, A4 is 827 by 1169, so a portrait box 600 high becomes 424 wide. The call
         /// does nothing until the box has height and a paper size is selected.
         /// </summary>
-        private void CalculatePictureBoxSize(bool Landscape)
+        private void CalculatePictureBoxSize(bool landscape)
         {
             if (cADPictureBox.Height > 0 && this.SelectPaperSize != null)
             {
                 double aspect;
-                if (Landscape)
+                if (landscape)
                 {
-                    aspect = (double)this.SelectPaperSize.Height / (double)this.SelectPaperSize.Width;
+                    aspect = (double)this.SelectPaperSize.Height / this.SelectPaperSize.Width;
                 }
                 else
                 {
-                    aspect = (double)this.SelectPaperSize.Width / (double)this.SelectPaperSize.Height;
+                    aspect = (double)this.SelectPaperSize.Width / this.SelectPaperSize.Height;
                 }
 
                 this.cADPictureBox.Width = (int)(this.cADPictureBox.Height * aspect);
@@ -327,11 +327,11 @@ namespace CADViewer.ViewModel
             return plist;
         }
 
-        private List<PaperSize> GetPaperSizeList(string printName)
+        private List<PaperSize> GetPaperSizeList(string printerName)
         {
             var plist = new List<PaperSize>();
             var setting = new PrinterSettings();
-            setting.PrinterName = printName;
+            setting.PrinterName = printerName;
             var papers = setting.PaperSizes;
             foreach (PaperSize p in papers)
             {
