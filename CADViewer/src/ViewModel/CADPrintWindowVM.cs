@@ -17,7 +17,7 @@ using System.Windows.Forms;
 namespace CADViewer.ViewModel
 {
     /// <summary>
-    /// View model behind the print preview. Handlers attach to the picture box only if cADEditor is
+    /// View model behind the print preview. Handlers attach to the picture box only if cadEditor is
     /// assigned before the load command runs. The same instance comes back from Current each time,
     /// so printer, paper and view state carry over between openings.
     /// </summary>
@@ -41,30 +41,30 @@ namespace CADViewer.ViewModel
             this.SelectPrinter = this.PrinterList.FirstOrDefault();
             this.PaperSizeList = this.GetPaperSizeList(this.SelectPrinter).ToObservableCollection();
             this.SelectPaperSize = this.PaperSizeList.FirstOrDefault();
-            this.cADPictureBox = pictureBox;
-            if (this.cADEditor != null)
+            this.cadPictureBox = pictureBox;
+            if (this.cadEditor != null)
             {
                 // A white background and black default colour make the preview look like paper.
-                this.cADEditor.Image.Painter.Settings.BackgroundColor = Color.White.ToArgb();
-                this.cADEditor.Image.Painter.Settings.DefaultColor = Color.Black.ToArgb();
-                this.cADPictureBox.MouseDown += this.CADPictureBox_MouseDown;
-                this.cADPictureBox.MouseMove += this.CADPictureBox_MouseMove;
-                this.cADPictureBox.MouseUp += this.CADPictureBox_MouseUp;
-                this.cADPictureBox.MouseWheel += this.CADPictureBox_MouseWheel;
-                this.cADPictureBox.Paint += this.CADPictureBox_Paint;
+                this.cadEditor.Image.Painter.Settings.BackgroundColor = Color.White.ToArgb();
+                this.cadEditor.Image.Painter.Settings.DefaultColor = Color.Black.ToArgb();
+                this.cadPictureBox.MouseDown += this.CADPictureBox_MouseDown;
+                this.cadPictureBox.MouseMove += this.CADPictureBox_MouseMove;
+                this.cadPictureBox.MouseUp += this.CADPictureBox_MouseUp;
+                this.cadPictureBox.MouseWheel += this.CADPictureBox_MouseWheel;
+                this.cadPictureBox.Paint += this.CADPictureBox_Paint;
             }
             this.CalculatePictureBoxSize(this.Landscape);
         }
 
         private void OnClose()
         {
-            if (this.cADEditor != null)
+            if (this.cadEditor != null)
             {
-                this.cADPictureBox.MouseDown -= this.CADPictureBox_MouseDown;
-                this.cADPictureBox.MouseMove -= this.CADPictureBox_MouseMove;
-                this.cADPictureBox.MouseUp -= this.CADPictureBox_MouseUp;
-                this.cADPictureBox.MouseWheel -= this.CADPictureBox_MouseWheel;
-                this.cADPictureBox.Paint -= this.CADPictureBox_Paint;
+                this.cadPictureBox.MouseDown -= this.CADPictureBox_MouseDown;
+                this.cadPictureBox.MouseMove -= this.CADPictureBox_MouseMove;
+                this.cadPictureBox.MouseUp -= this.CADPictureBox_MouseUp;
+                this.cadPictureBox.MouseWheel -= this.CADPictureBox_MouseWheel;
+                this.cadPictureBox.Paint -= this.CADPictureBox_Paint;
             }
             base.CloseView(true);
         }
@@ -89,13 +89,13 @@ namespace CADViewer.ViewModel
                     X = 300,
                     Y = 300,
                 };
-                float scaleX = (float)e.PageBounds.Width / this.cADPictureBox.Width;
-                float scaleY = (float)e.PageBounds.Height / this.cADPictureBox.Height;
+                float scaleX = (float)e.PageBounds.Width / this.cadPictureBox.Width;
+                float scaleY = (float)e.PageBounds.Height / this.cadPictureBox.Height;
                 e.Graphics.ScaleTransform(scaleX, scaleY);
-                this.cADEditor.Image.Painter.Settings.IsShowLineWeight = false;
-                this.cADEditor.Image.Painter.Settings.TTFSmoothing = TTFSmoothing.ClearType;
-                this.cADEditor.Image.IsWithoutMargins = true;
-                this.cADEditor.Image.Painter.Draw(e.Graphics, RectangleF.Empty);
+                this.cadEditor.Image.Painter.Settings.IsShowLineWeight = false;
+                this.cadEditor.Image.Painter.Settings.TTFSmoothing = TTFSmoothing.ClearType;
+                this.cadEditor.Image.IsWithoutMargins = true;
+                this.cadEditor.Image.Painter.Draw(e.Graphics, RectangleF.Empty);
                 e.Graphics.ResetTransform();
                 // Always one page, whatever the drawing extent.
                 e.HasMorePages = false;
@@ -117,7 +117,7 @@ namespace CADViewer.ViewModel
         private void OpenFullFigureMode()
         {
             IsFullFigureMode = true;
-            cADPictureBox.Invalidate();
+            cadPictureBox.Invalidate();
         }
 
         private void PrinterSelectionChanged()
@@ -143,8 +143,8 @@ namespace CADViewer.ViewModel
                 int xOffset = e.X - this.startPoint.X;
                 int yOffset = e.Y - this.startPoint.Y;
 
-                this.cADEditor.ImagePosition = new Point((int)this.cADEditor.ImagePosition.X + xOffset, (int)this.cADEditor.ImagePosition.Y + yOffset);
-                this.cADPictureBox.Invalidate();
+                this.cadEditor.ImagePosition = new Point((int)this.cadEditor.ImagePosition.X + xOffset, (int)this.cadEditor.ImagePosition.Y + yOffset);
+                this.cadPictureBox.Invalidate();
                 // The start point moves on every step, so each offset is the change since the last
                 // event, not since the press.
                 this.startPoint = e.Location;
@@ -165,26 +165,26 @@ namespace CADViewer.ViewModel
         private void CADPictureBox_MouseWheel(Object sender, MouseEventArgs e)
         {
             IsShowPrintTip = false;
-            PointF imageLocation = this.cADEditor.ImageRectangleF.Location;
+            PointF imageLocation = this.cadEditor.ImageRectangleF.Location;
             float zoomFactor = 1.1f;
             float mouseX = e.X - imageLocation.X;
             float mouseY = e.Y - imageLocation.Y;
             if (e.Delta > 0)
             {
-                this.cADEditor.ImageScale *= zoomFactor;
+                this.cadEditor.ImageScale *= zoomFactor;
                 float deltaX = mouseX * (zoomFactor - 1.0f);
                 float deltaY = mouseY * (zoomFactor - 1.0f);
-                cADEditor.ImagePosition = new PointF(imageLocation.X - deltaX, imageLocation.Y - deltaY);
+                cadEditor.ImagePosition = new PointF(imageLocation.X - deltaX, imageLocation.Y - deltaY);
             }
             else
             {
-                this.cADEditor.ImageScale /= zoomFactor;
+                this.cadEditor.ImageScale /= zoomFactor;
                 float deltaX = mouseX * (1.0f - 1.0f / zoomFactor);
                 float deltaY = mouseY * (1.0f - 1.0f / zoomFactor);
-                this.cADEditor.ImagePosition = new PointF(imageLocation.X + deltaX, imageLocation.Y + deltaY);
+                this.cadEditor.ImagePosition = new PointF(imageLocation.X + deltaX, imageLocation.Y + deltaY);
             }
 
-            this.cADPictureBox.Invalidate();
+            this.cadPictureBox.Invalidate();
         }
 
         /// <summary>
@@ -196,33 +196,33 @@ namespace CADViewer.ViewModel
             if (this.IsFullFigureMode)
             {
                 RectangleF printBounds;
-                float imageAspect = this.cADEditor.ImageBaseSize.Width / this.cADEditor.ImageBaseSize.Height;
+                float imageAspect = this.cadEditor.ImageBaseSize.Width / this.cadEditor.ImageBaseSize.Height;
 
                 // A drawing wider than the box, in proportion, is fitted to the box width, any other
                 // to its height. A 2000 by 1000 drawing in a box 400 by 300 gives bounds of 400 by
                 // 200 and a scale of 0.2.
-                if (imageAspect > (float)this.cADPictureBox.ClientRectangle.Width / this.cADPictureBox.ClientRectangle.Height)
+                if (imageAspect > (float)this.cadPictureBox.ClientRectangle.Width / this.cadPictureBox.ClientRectangle.Height)
                 {
-                    printBounds = new RectangleF(0, 0, this.cADPictureBox.ClientRectangle.Width, this.cADPictureBox.ClientRectangle.Width / imageAspect);
+                    printBounds = new RectangleF(0, 0, this.cadPictureBox.ClientRectangle.Width, this.cadPictureBox.ClientRectangle.Width / imageAspect);
                 }
                 else
                 {
-                    printBounds = new RectangleF(0, 0, this.cADPictureBox.ClientRectangle.Height * imageAspect, this.cADPictureBox.ClientRectangle.Height);
+                    printBounds = new RectangleF(0, 0, this.cadPictureBox.ClientRectangle.Height * imageAspect, this.cadPictureBox.ClientRectangle.Height);
                 }
 
                 // Position and scale are reset here so that later pans and wheel zooms start from
                 // the fitted view.
-                this.cADEditor.ImagePosition = PointF.Empty;
-                this.cADEditor.ImageScale = printBounds.Width / this.cADEditor.ImageBaseSize.Width;
+                this.cadEditor.ImagePosition = PointF.Empty;
+                this.cadEditor.ImageScale = printBounds.Width / this.cadEditor.ImageBaseSize.Width;
 
-                this.cADEditor.Image.Painter.Draw(e.Graphics, printBounds);
-                Console.WriteLine(cADEditor.ImageScale);
+                this.cadEditor.Image.Painter.Draw(e.Graphics, printBounds);
+                Console.WriteLine(cadEditor.ImageScale);
                 IsFullFigureMode = false;
             }
             else
             {
-                this.cADEditor.Image.Painter.Draw(e.Graphics, new RectangleF(this.cADEditor.ImageRectangleF.Location, this.cADEditor.ImageRectangleF.Size));
-                Console.WriteLine("位置:" + this.cADEditor.ImageRectangleF.Location.ToString() + "position:" + this.cADEditor.ImagePosition.ToString());
+                this.cadEditor.Image.Painter.Draw(e.Graphics, new RectangleF(this.cadEditor.ImageRectangleF.Location, this.cadEditor.ImageRectangleF.Size));
+                Console.WriteLine("位置:" + this.cadEditor.ImageRectangleF.Location.ToString() + "position:" + this.cadEditor.ImagePosition.ToString());
             }
         }
 
@@ -233,15 +233,15 @@ namespace CADViewer.ViewModel
         /// </summary>
         public void DoResize(bool center, bool resize)
         {
-            if (this.cADEditor.Image == null)
+            if (this.cadEditor.Image == null)
             {
                 return;
             }
             // 获取图片的尺寸（包含范围）
-            DRect extents = this.cADEditor.Image.Extents;
+            DRect extents = this.cadEditor.Image.Extents;
             // 调整大小到客户的矩形大小
-            DRect clientRectangle = (DRect)this.cADEditor.ClientRectangle;
-            if (this.cADEditor.Image.GraphicsOutMode == DrawGraphicsMode.Screen)
+            DRect clientRectangle = (DRect)this.cadEditor.ClientRectangle;
+            if (this.cadEditor.Image.GraphicsOutMode == DrawGraphicsMode.Screen)
             {
                 clientRectangle.Inflate(-1.0, -1.0);
                 clientRectangle.Offset(-0.5, -0.5, 0.0);
@@ -254,35 +254,35 @@ namespace CADViewer.ViewModel
             }
             // The matrix is left alone when the image does not navigate by draw matrix. Calling
             // with neither flag set also changes nothing.
-            if (!this.cADEditor.Image.NavigateDrawMatrix)
+            if (!this.cadEditor.Image.NavigateDrawMatrix)
             {
                 return;
             }
-            CADMatrix newMat = (CADMatrix)this.cADEditor.Image.Painter.DrawMatrix.Clone();
+            CADMatrix newMat = (CADMatrix)this.cadEditor.Image.Painter.DrawMatrix.Clone();
             if (resize)
             {
                 DPoint zoomRatio = new DPoint(zoomRatioUniform, zoomRatioUniform, zoomRatioUniform);
                 // The sign flip per axis follows the output mode; the ratio's size stays the same.
-                if (this.cADEditor.Image.GraphicsOutMode == DrawGraphicsMode.Picture)
+                if (this.cadEditor.Image.GraphicsOutMode == DrawGraphicsMode.Picture)
                 {
                     zoomRatio.Z = -zoomRatio.Z;
                 }
-                else if (this.cADEditor.Image.Converter.IsCrossoverMatrix)
+                else if (this.cadEditor.Image.Converter.IsCrossoverMatrix)
                 {
                     zoomRatio.Y = -zoomRatio.Y;
                 }
 
-                newMat = this.cADEditor.Image.GetRealImageMatrix().Scale(zoomRatio);
+                newMat = this.cadEditor.Image.GetRealImageMatrix().Scale(zoomRatio);
             }
             // With center only, the offset goes onto a clone of the current matrix, so the zoom is
             // kept.
             if (center)
             {
-                CADMatrix.MatOffset(newMat, clientRectangle.Center - newMat.AffinePtXMat(this.cADEditor.Image.Center));
+                CADMatrix.MatOffset(newMat, clientRectangle.Center - newMat.AffinePtXMat(this.cadEditor.Image.Center));
             }
             if (resize | center)
             {
-                this.cADEditor.Image.Painter.DrawMatrix = newMat;
+                this.cadEditor.Image.Painter.DrawMatrix = newMat;
             }
         }
 
@@ -293,7 +293,7 @@ namespace CADViewer.ViewModel
         /// </summary>
         private void CalculatePictureBoxSize(bool landscape)
         {
-            if (cADPictureBox.Height > 0 && this.SelectPaperSize != null)
+            if (cadPictureBox.Height > 0 && this.SelectPaperSize != null)
             {
                 double aspect;
                 if (landscape)
@@ -305,10 +305,10 @@ namespace CADViewer.ViewModel
                     aspect = (double)this.SelectPaperSize.Width / this.SelectPaperSize.Height;
                 }
 
-                this.cADPictureBox.Width = (int)(this.cADPictureBox.Height * aspect);
-                this.cADPictureBox.Invalidate();
+                this.cadPictureBox.Width = (int)(this.cadPictureBox.Height * aspect);
+                this.cadPictureBox.Invalidate();
                 // Integer division, so a box 600 high puts the tip at -290.
-                this.PrintTipVerticalOffset = -(cADPictureBox.Height / 2) + 10;
+                this.PrintTipVerticalOffset = -(cadPictureBox.Height / 2) + 10;
             }
         }
 
@@ -400,8 +400,8 @@ namespace CADViewer.ViewModel
                 base.Set(nameof(IsPureBlackPrint), ref _IsPureBlackPrint, value);
                 // The preview and the printout share this painter, so black-only mode shows in
                 // both.
-                this.cADEditor.Image.Painter.Settings.DrawMode = value ? CADDrawMode.BlackWhite : CADDrawMode.Native;
-                this.cADPictureBox.Invalidate();
+                this.cadEditor.Image.Painter.Settings.DrawMode = value ? CADDrawMode.BlackWhite : CADDrawMode.Native;
+                this.cadPictureBox.Invalidate();
             }
         }
 
@@ -555,8 +555,8 @@ namespace CADViewer.ViewModel
                 Set(nameof(PrintCount), ref _PrintCount, value);
             }
         }
-        public CADEditorControl cADEditor;
-        private CADPictureBox cADPictureBox;
+        public CADEditorControl cadEditor;
+        private CADPictureBox cadPictureBox;
         
         #endregion
 

@@ -21,10 +21,10 @@ namespace CADViewer.Windows
         /// <summary>
         /// Previews and prints the drawing of this editor through CADPrintWindowVM.
         /// </summary>
-        public CADPrintWindow(CADEditorControl cADEditor) : this()
+        public CADPrintWindow(CADEditorControl cadEditor) : this()
         {
             var vm = CADPrintWindowVM.Current;
-            vm.cADEditor = cADEditor;
+            vm.cadEditor = cadEditor;
             DataContext = vm;
             // The size and paper handlers resize the picture box, which the view model has only
             // after its load command.
