@@ -314,7 +314,7 @@ namespace CADViewer.ViewModel
 
         private List<string> GetPrintList()
         {
-            var plist = new List<string>();
+            var printerNames = new List<string>();
             // Only local queues are listed. The server, the collection and each queue hold spooler
             // handles, so all are disposed.
             using (var local = new LocalPrintServer())
@@ -322,14 +322,14 @@ namespace CADViewer.ViewModel
             {
                 foreach (var q in list)
                     using (q)
-                        plist.Add(q.Name);
+                        printerNames.Add(q.Name);
             }
-            return plist;
+            return printerNames;
         }
 
         private List<PaperSize> GetPaperSizeList(string printerName)
         {
-            var plist = new List<PaperSize>();
+            var paperSizes = new List<PaperSize>();
             var setting = new PrinterSettings();
             setting.PrinterName = printerName;
             var papers = setting.PaperSizes;
@@ -339,11 +339,11 @@ namespace CADViewer.ViewModel
                 // selected.
                 if (!string.IsNullOrEmpty(p.PaperName))
                 {
-                    plist.Add(p);
+                    paperSizes.Add(p);
                 }
             }
 
-            return plist;
+            return paperSizes;
         }
 
         #region 绑定属性

@@ -141,17 +141,17 @@ namespace CADViewer.ViewModel
         /// </summary>
         private void OnApply()
         {
-            List<string> ext = this.CadExtensions.Where(x => x.IsChecked).Select(c=>c.Extension).ToList();
-            List<string> unExt = this.CadExtensions.Where(x => !x.IsChecked).Select(c=>c.Extension).ToList();
-            RegistryHelper.SetKeyValue(AppStartConfig.Current.AppRegPath, RegistryHelper.CadAssociation, string.Join(",", ext));
+            List<string> checkedExts = this.CadExtensions.Where(x => x.IsChecked).Select(c=>c.Extension).ToList();
+            List<string> uncheckedExts = this.CadExtensions.Where(x => !x.IsChecked).Select(c=>c.Extension).ToList();
+            RegistryHelper.SetKeyValue(AppStartConfig.Current.AppRegPath, RegistryHelper.CadAssociation, string.Join(",", checkedExts));
             Stores.Store.LocalFileStore.Instance.Set(RegistryHelper.MonitorFilesAOpen, this.MonitorFilesAOpen);
             Stores.Store.LocalFileStore.Instance.Set(RegistryHelper.IsOpenCadAssociation, IsAssociations);
             if (AppManager.Current.AppInfo.Platform == PublishPlatform.Microsoft)
             {
                 // Unchecked extensions are reset before the checked ones are set, so no extension
                 // ends up in both states.
-                RecommendAppManager.ResetRecommendAppForExts(unExt.ToArray());
-                RecommendAppManager.SetRecommendAppForExts(ext.ToArray());
+                RecommendAppManager.ResetRecommendAppForExts(uncheckedExts.ToArray());
+                RecommendAppManager.SetRecommendAppForExts(checkedExts.ToArray());
                 CADFileAssociationHelper.FlushIcons();
             }
             else
@@ -159,7 +159,7 @@ namespace CADViewer.ViewModel
                 // Existing associations are cancelled before the set call, so the new list is
                 // applied last.
                 CadFileAssociation.CancelFileAssociation();
-                CadFileAssociation.SetCadFileAssociationByConfig(ext);
+                CadFileAssociation.SetCadFileAssociationByConfig(checkedExts);
             }
             CloseView(true);
         }
