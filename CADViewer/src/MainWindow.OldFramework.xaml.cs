@@ -47,33 +47,33 @@ namespace CADViewer
             // Device-to-DIP factor; stays 1 until SourceInitialized sets it.
             double scale = 1;
             // AllowDrop is off above; dropped files arrive through this window-message hook.
-            ElevatedFileDropper droper = new ElevatedFileDropper();
+            ElevatedFileDropper dropper = new ElevatedFileDropper();
             //2.添加如消息处理函数的代码
             this.SourceInitialized += delegate
             {
                 System.Windows.Interop.WindowInteropHelper hWndSource = new System.Windows.Interop.WindowInteropHelper(this);
                 // The HwndSource exists only after SourceInitialized, so the hook is installed
                 // here.
-                droper.HwndSource = System.Windows.Interop.HwndSource.FromHwnd(hWndSource.Handle);
+                dropper.HwndSource = System.Windows.Interop.HwndSource.FromHwnd(hWndSource.Handle);
                 // M22 is the vertical DPI factor, also used for X: at 150% it is 1.5, so a drop at
                 // 300 px becomes 200.
-                scale = droper.HwndSource.CompositionTarget.TransformToDevice.M22;
-                droper.AddHook();
+                scale = dropper.HwndSource.CompositionTarget.TransformToDevice.M22;
+                dropper.AddHook();
             };
 
             //3.释放来自底层 Windows API 的本机资源
             this.Closing += async delegate
             {
                 //回收资源
-                droper.RemoveHook();
+                dropper.RemoveHook();
             };
 
             //4.拖拽文件后执行底部事件
-            droper.DragDrop += delegate
+            dropper.DragDrop += delegate
             {
-                Point dp = new Point(droper.DropPoint.X / scale, droper.DropPoint.Y / scale);
+                Point dp = new Point(dropper.DropPoint.X / scale, dropper.DropPoint.Y / scale);
                 //直接打开第一个受支持文件
-                string filePath = droper.DropFilePaths.FirstOrDefault();
+                string filePath = dropper.DropFilePaths.FirstOrDefault();
                 // An empty drop gives null and nothing opens; otherwise the first path is opened
                 // as is.
                 if (!string.IsNullOrEmpty(filePath))

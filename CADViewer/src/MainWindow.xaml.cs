@@ -70,32 +70,32 @@ namespace CADViewer
 
         private void InitializeDragDropEvent()
         {
-            // WPF's own drop handling stays off; files arrive through the droper's hook instead.
+            // WPF's own drop handling stays off; files arrive through the dropper's hook instead.
             this.AllowDrop = false;
             double scale = 1;
-            ElevatedFileDropper droper = new ();
+            ElevatedFileDropper dropper = new ();
             this.SourceInitialized += (sender, e) =>
             {
                 // The HWND exists only from SourceInitialized, so the hook is installed here.
                 var interopHelper = new WindowInteropHelper(this);
-                droper.HwndSource = HwndSource.FromHwnd(interopHelper.Handle);
+                dropper.HwndSource = HwndSource.FromHwnd(interopHelper.Handle);
                 // Device pixels per unit; at 150% scaling this is 1.5, so a drop at 300 px maps to
                 // 200.
-                scale = droper.HwndSource.CompositionTarget.TransformToDevice.M22;
-                droper.AddHook();
+                scale = dropper.HwndSource.CompositionTarget.TransformToDevice.M22;
+                dropper.AddHook();
             };
 
             this.Closing += async (sender, e) =>
             {
-                droper.RemoveHook();
+                dropper.RemoveHook();
                 HookHelper.StopHook();
             };
-            droper.DragDrop += (sender, e) =>
+            dropper.DragDrop += (sender, e) =>
             {
-                Point point = new Point(droper.DropPoint.X / scale, droper.DropPoint.Y / scale);
+                Point point = new Point(dropper.DropPoint.X / scale, dropper.DropPoint.Y / scale);
 
                 // Only the first dropped file opens; an empty path is ignored.
-                var filePath = droper.DropFilePaths.FirstOrDefault();
+                var filePath = dropper.DropFilePaths.FirstOrDefault();
                 if (!string.IsNullOrEmpty(filePath))
                 {
                     CADContentAreaVM.Current.ExecuteOpenFileAsync(filePath, "DropOpenFile");
